@@ -1,0 +1,31 @@
+using System;
+using System.Windows.Data;
+using NovelSPECTAcqParamControl.MainParamCtrls.Models;
+
+namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
+{
+    public class StopModeToBoolConvert : IValueConverter
+    {
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            if (value == null)
+            {
+                return null;
+            }
+            // value must be a TOMOStopMode. parameter must be the mode's number as text, and
+            // int.Parse throws otherwise. The result is true when they match.
+            var mode = (AcqStopConditionTGModel.TOMOStopMode)value;
+            bool result = (int)mode == int.Parse(parameter.ToString());
+            return result;
+        }
+
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+
+
+            // Returns the mode named by the parameter, so a checked radio button writes its own
+            // mode.
+            return (AcqStopConditionTGModel.TOMOStopMode)int.Parse(parameter.ToString());
+        }
+    }
+}

@@ -1,0 +1,29 @@
+using NovelSPECTAcqDefine;
+using NovelSPECTAcqParamControl.MainParamCtrls.Utils;
+using NovelSPECTAcqParamControl.MainParamCtrls.Models;
+using NovelSPECTAcqParamControl.MainParamCtrls.Utils.NovelRules;
+
+namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
+{
+    public class AcqStopConditionTGViewModel : BaseViewModel
+    {
+        public AcqStopConditionTGViewModel()
+        {
+
+        }
+
+
+        /// <summary>
+        /// Null until assigned, and setting it raises no change event, so assign it before the view
+        /// binds.
+        /// </summary>
+        public AcqStopConditionTGModel AcqStopCondition
+        {
+            get;
+            set;
+        }
+    }
+
+
+
+}

@@ -1,0 +1,16 @@
+namespace NovelSPECTAcqParamControl
+{
+    public class RadiopharMaceuticalCollection : System.Collections.ObjectModel.ObservableCollection<RadiopharMaceuticalItem>
+    {
+        /// <summary>
+        /// 添加组
+        /// </summary>
+        /// <param name="radiopharMaceuticalItem"></param>
+        public void InsertRadiopharMaceutical(int count, RadiopharMaceuticalItem radiopharMaceuticalItem)
+        {
+            // The index must be between 0 and Count. InsertItem raises CollectionChanged, so bound
+            // views update.
+            this.InsertItem(count, radiopharMaceuticalItem);
+        }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Windows;
+using System.Windows.Controls;
+using NovelSPECTScanTOMOAcqActivity.Controls.MainParamCtrls.Models;
+
+namespace NovelSPECTScanTOMOAcqActivity.Controls.MainParamCtrls
+{
+    /// <summary>
+    /// EditContinuousDynamic.xaml 的交互逻辑
+    /// </summary>
+    public partial class EditContinuousDynamic : Window
+    {
+        public EditContinuousDynamic()
+        {
+            InitializeComponent();
+        }
+        /// <summary>
+        /// Runs InitializeComponent first through the parameterless constructor, then binds the
+        /// whole window to obj.
+        /// </summary>
+        public EditContinuousDynamic(object obj)
+            : this()
+        {
+            this.DataContext = obj;
+        }
+
+    }
+}

@@ -67,5 +67,10 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
         public INovelSPECTScanParamControlEventHandle ParamControlEventHandle { get; set; }
 
         #endregion
+
+        private void GantryMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as ViewModels.AcqMainCtrlViewModel)?.GantryModeChanged.Execute(null);
+        }
     }
 }

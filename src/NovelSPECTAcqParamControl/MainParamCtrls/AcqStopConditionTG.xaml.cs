@@ -54,5 +54,30 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
             set;
         }
         #endregion
+
+        private void TotalAngles_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as ViewModels.AcqMainCtrlViewModel)?.TotalAnglesSelectionChanged.Execute(null);
+        }
+
+        private void RotationOrientation_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as ViewModels.AcqMainCtrlViewModel)?.RotationOrientationTypeChanged.Execute(null);
+        }
+
+        private void DateUnit_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as ViewModels.AcqMainCtrlViewModel)?.DateUnitSelectionChanged.Execute(null);
+        }
+
+        private void TimePerAngle_SourceUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            (DataContext as ViewModels.AcqMainCtrlViewModel)?.InputStopTimeCommand.Execute(null);
+        }
+
+        private void Rotations_SourceUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            (DataContext as ViewModels.AcqMainCtrlViewModel)?.ScanTypeChanged.Execute(null);
+        }
     }
 }

@@ -252,5 +252,10 @@ namespace NovelSPECTAcqParamControl.Other
 
             AcqMain.AcqPositionModel.BtnShowMore = System.Windows.Visibility.Hidden;
         }
+
+        private void TableHeight_SourceUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            AcqMain?.IsUseTableHeightChanged.Execute(null);
+        }
     }
 }

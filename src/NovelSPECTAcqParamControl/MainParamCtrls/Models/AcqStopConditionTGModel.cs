@@ -1,6 +1,5 @@
 namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
 {
-    using NovelMedicalPlatformConfig;
     using NovelSPECTAcqDefine;
     using NovelSPECTAcqDicomHelper;
     using NovelSPECTAcqParamControl.MainParamCtrls.Data;

@@ -15,5 +15,10 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.MainParamCtrls
         {
             InitializeComponent();
         }
+
+        private void EnergyPreset_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as NovelSPECTAcqParamControl.MainParamCtrls.ViewModels.AcqMainCtrlViewModel)?.EnergySelectionChanged.Execute(null);
+        }
     }
 }

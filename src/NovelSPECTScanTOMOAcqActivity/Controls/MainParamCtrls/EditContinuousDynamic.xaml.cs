@@ -23,5 +23,10 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.MainParamCtrls
             this.DataContext = obj;
         }
 
+
+        private void Rotations_SourceUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            (DataContext as NovelSPECTAcqParamControl.MainParamCtrls.ViewModels.AcqMainCtrlViewModel)?.ScanTypeChanged.Execute(null);
+        }
     }
 }

@@ -15,6 +15,11 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.Other
         {
             InitializeComponent();
         }
+
+        private void GantryMode_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as NovelSPECTAcqParamControl.MainParamCtrls.ViewModels.AcqMainCtrlViewModel)?.GantryModeChanged.Execute(null);
+        }
     }
 
 }

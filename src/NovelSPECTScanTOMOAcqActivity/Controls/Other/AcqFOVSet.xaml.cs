@@ -14,5 +14,15 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.Other
         {
             InitializeComponent();
         }
+
+        private void FovParam_SourceUpdated(object sender, System.Windows.Data.DataTransferEventArgs e)
+        {
+            (DataContext as NovelSPECTAcqParamControl.MainParamCtrls.ViewModels.AcqMainCtrlViewModel)?.CalcTablePositionCommand.Execute(null);
+        }
+
+        private void ScanDirection_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+            (DataContext as NovelSPECTAcqParamControl.MainParamCtrls.ViewModels.AcqMainCtrlViewModel)?.CalcTablePositionCommand.Execute(null);
+        }
     }
 }

@@ -1,0 +1,33 @@
+// Stand-in for the workstation host: the stream the host hands to an activity to save or load
+// its state.
+using System.IO;
+
+namespace NovelMedicalInterface.Serialize
+{
+    public interface ISerializeStream
+    {
+        /// <summary>True while saving (write into Stream), false while loading (read from it).</summary>
+        bool IsSaving();
+
+        Stream Stream { get; }
+    }
+
+    /// <summary>A serialize stream over any System.IO.Stream.</summary>
+    public class SerializeStream : ISerializeStream
+    {
+        private readonly bool _saving;
+
+        public SerializeStream(Stream stream, bool saving)
+        {
+            Stream = stream;
+            _saving = saving;
+        }
+
+        public Stream Stream { get; private set; }
+
+        public bool IsSaving()
+        {
+            return _saving;
+        }
+    }
+}

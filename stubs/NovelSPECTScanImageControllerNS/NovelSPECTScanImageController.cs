@@ -1,0 +1,92 @@
+// Stand-in for the workstation host: controller of a scout image on which the SPECT scan scope
+// (one range per bed position) and the CT scan scopes (one range per CT protocol, keyed by the
+// protocol as tag) are drawn. All ranges are in bed scale.
+using System;
+using System.Collections.Generic;
+using NovelImageControllerNS;
+using NovelImageInterface;
+
+namespace NovelSPECTScanImageControllerNS
+{
+    public class NovelSPECTScanImageController : NovelImageController, INovelGeneralImageController
+    {
+        private class ScanScope
+        {
+            public object Tag;
+            public double Start;
+            public double End;
+        }
+
+        private readonly List<ScanScope> m_spectScopes = new List<ScanScope>();
+        private readonly List<ScanScope> m_ctScopes = new List<ScanScope>();
+
+        /// <summary>Number of SPECT bed positions on the image.</summary>
+        public int SPECTScanScopeCount
+        {
+            get { return m_spectScopes.Count; }
+        }
+
+        /// <summary>Host side: adds the scope of one more SPECT bed position.</summary>
+        public void AddSPECTScanScopeInBedScale(double start, double end)
+        {
+            m_spectScopes.Add(new ScanScope { Start = start, End = end });
+        }
+
+        /// <summary>The whole SPECT range: from the lowest to the highest edge of all bed positions (0, 0 if none).</summary>
+        public void GetSPECTScanScopeInBedScale(ref double start, ref double end)
+        {
+            start = end = 0;
+            for (int i = 0; i < m_spectScopes.Count; i++)
+            {
+                double low = Math.Min(m_spectScopes[i].Start, m_spectScopes[i].End);
+                double high = Math.Max(m_spectScopes[i].Start, m_spectScopes[i].End);
+                start = i == 0 ? low : Math.Min(start, low);
+                end = i == 0 ? high : Math.Max(end, high);
+            }
+        }
+
+        public int CTScanScopeCount
+        {
+            get { return m_ctScopes.Count; }
+        }
+
+        public object GetCTScanScopeTag(int index)
+        {
+            return m_ctScopes[index].Tag;
+        }
+
+        /// <summary>Reads the CT range of the tag; leaves start and end unchanged if the tag has none.</summary>
+        public void GetCTScanScopeInBedScaleByTag(object tag, ref double start, ref double end)
+        {
+            ScanScope scope = FindCTScope(tag);
+            if (scope != null)
+            {
+                start = scope.Start;
+                end = scope.End;
+            }
+        }
+
+        /// <summary>Sets the CT range of the tag, adding it if the tag has none yet.</summary>
+        public void SetCTScanScopeInBedScaleByTag(object tag, double start, double end)
+        {
+            ScanScope scope = FindCTScope(tag);
+            if (scope == null)
+            {
+                scope = new ScanScope { Tag = tag };
+                m_ctScopes.Add(scope);
+            }
+            scope.Start = start;
+            scope.End = end;
+        }
+
+        public void RemoveAllCTScanScope()
+        {
+            m_ctScopes.Clear();
+        }
+
+        private ScanScope FindCTScope(object tag)
+        {
+            return m_ctScopes.Find(s => Equals(s.Tag, tag));
+        }
+    }
+}

@@ -265,8 +265,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         #endregion
 
         /// <summary>
-        /// Only these four scan types create their stop and CT models here. The other types leave
-        /// the models null, and later code that uses them expects them to exist.
+        /// Only these five scan types create their stop and CT models here; TOMO takes the gated
+        /// whole-body branch. The other types leave the models null, and later code that uses them
+        /// expects them to exist.
         /// </summary>
         private void SetVisibility(NovelScanType scanType)
         {
@@ -274,6 +275,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             {
                 //门控全身
                 case NovelScanType.TGRTG_WHOLE:
+                case NovelScanType.NOVEL_SCAN_TOMO:
                     MainCtrlModel.StopConditionTGVisibility = System.Windows.Visibility.Visible;
                     StopConditionTGModel = new AcqStopConditionTGModel();
                     MainCtrlModel.IsAcqContinousOrDynamicVisibility = System.Windows.Visibility.Visible;
@@ -332,6 +334,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                         StopConditionGeneralModel.UpDateSource(EnergyData);
                         break;
                     case NovelScanType.TGRTG_WHOLE:
+                    case NovelScanType.NOVEL_SCAN_TOMO:
                     case NovelScanType.TGRTG_HEART:
                         StopConditionTGModel.UpDateSource(EnergyData);
                         break;
@@ -359,6 +362,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                         StopConditionGeneralModel.UpdateDetectorDataSource(0);
                         break;
                     case NovelScanType.TGRTG_WHOLE:
+                    case NovelScanType.NOVEL_SCAN_TOMO:
                     case NovelScanType.TGRTG_HEART:
                         StopConditionTGModel.UpdateDetectorDataSource(0);
                         break;
@@ -377,6 +381,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                         StopConditionGeneralModel.UpdateDetectorDataSource(1);
                         break;
                     case NovelScanType.TGRTG_WHOLE:
+                    case NovelScanType.NOVEL_SCAN_TOMO:
                     case NovelScanType.TGRTG_HEART:
                         StopConditionTGModel.UpdateDetectorDataSource(1);
                         break;
@@ -398,6 +403,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                         StopConditionGeneralModel.UpdateDetectorDataSource(2);
                         break;
                     case NovelScanType.TGRTG_WHOLE:
+                    case NovelScanType.NOVEL_SCAN_TOMO:
                     case NovelScanType.TGRTG_HEART:
                         StopConditionTGModel.UpdateDetectorDataSource(2);
                         break;
@@ -422,6 +428,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                         StopConditionGeneralModel.UpdateDetectorDataSource(-1);
                         break;
                     case NovelScanType.TGRTG_WHOLE:
+                    case NovelScanType.NOVEL_SCAN_TOMO:
                     case NovelScanType.TGRTG_HEART:
                         StopConditionTGModel.UpdateDetectorDataSource(-1);
                         break;
@@ -504,6 +511,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
 
         private void OnDynamicEditWindOKCommand()
         {
+            continuousDynamic.Close();
         }
 
         /// <summary>

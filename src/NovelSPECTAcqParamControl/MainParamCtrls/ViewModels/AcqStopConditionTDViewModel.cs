@@ -1,5 +1,6 @@
 using System;
 using NovelSPECTAcqDefine;
+using NovelSPECTAcqParamControl.MainParamCtrls.Command;
 using NovelSPECTAcqParamControl.MainParamCtrls.Utils;
 using NovelSPECTAcqParamControl.MainParamCtrls.Models;
 using NovelSPECTAcqParamControl.MainParamCtrls.Utils.NovelRules;
@@ -26,6 +27,57 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         public AcqStopConditionTDViewModel()
         {
             SelectedIndex = 0;
+            DataSource = AcqStopCondition.GetData();
+            AddCommand = new RelayCommandExc(() => DataSource.Add(CopyEditedValues(new AcqStopConditionTDModel())));
+            AddForwardCommand = new RelayCommandExc(() => InsertAtSelected(0));
+            AddBehindCommand = new RelayCommandExc(() => InsertAtSelected(1));
+            UpdateCommand = new RelayCommandExc(() => { if (SelectedItem != null) CopyEditedValues(SelectedItem); });
+            RemoveCommand = new RelayCommandExc(() => DataSource.Remove(SelectedItem));
+            UpCommand = new RelayCommandExc(() => MoveSelected(-1));
+            DownCommand = new RelayCommandExc(() => MoveSelected(1));
+        }
+
+        /// <summary>
+        /// Copies the values being edited on AcqStopCondition into the given phase.
+        /// </summary>
+        private AcqStopConditionTDModel CopyEditedValues(AcqStopConditionTDModel phase)
+        {
+            phase.DateUnit = AcqStopCondition.DateUnit;
+            phase.PositionNum = AcqStopCondition.PositionNum;
+            phase.LengthPerFrame = AcqStopCondition.LengthPerFrame;
+            phase.TotalFrame = AcqStopCondition.TotalFrame;
+            phase.TotalTimesOfPosition = AcqStopCondition.TotalTimesOfPosition;
+            phase.DelayOfStart = AcqStopCondition.DelayOfStart;
+            phase.DelayOfFrame = AcqStopCondition.DelayOfFrame;
+            phase.SuspendFromStart = AcqStopCondition.SuspendFromStart;
+            return phase;
+        }
+
+        /// <summary>
+        /// Offset 0 inserts a new phase before the selected one, 1 after it.
+        /// </summary>
+        private void InsertAtSelected(int offset)
+        {
+            int index = DataSource.IndexOf(SelectedItem);
+            if (index >= 0)
+            {
+                DataSource.Insert(index + offset, CopyEditedValues(new AcqStopConditionTDModel()));
+            }
+        }
+
+        /// <summary>
+        /// Moves the selected phase one place and keeps it selected; the ends do not wrap.
+        /// </summary>
+        private void MoveSelected(int offset)
+        {
+            AcqStopConditionTDModel phase = SelectedItem;
+            int index = DataSource.IndexOf(phase);
+            if (index >= 0 && index + offset >= 0 && index + offset < DataSource.Count)
+            {
+                DataSource.Move(index, index + offset);
+                SelectedItem = phase;
+                SelectedIndex = index + offset;
+            }
         }
 
         public ObservableCollection<AcqStopConditionTDModel> DataSource
@@ -60,8 +112,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         }
 
         /// <summary>
-        /// None of these commands is created in this class; each stays null until it is assigned
-        /// from outside.
+        /// Created in the constructor; they edit the phase list in DataSource.
         /// </summary>
         public ICommand AddCommand { get; set; }
         public ICommand AddForwardCommand { get; set; }

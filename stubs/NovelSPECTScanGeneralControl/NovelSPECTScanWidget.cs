@@ -1,6 +1,7 @@
 // Stand-in for the workstation host: the scan widget that shows an acquisition activity: a title,
 // the activity's parameter controls as pages (page 0 = position parameters, page 1 = more position
-// parameters), a command bar, and the image panels (energy windows and CT) with the CT page.
+// parameters), a command bar, and the image panels (energy windows and CT) with the CT page. A
+// parameter change that one control reports is passed on to the other controls.
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
@@ -9,7 +10,7 @@ using System.Windows.Controls.Primitives;
 
 namespace NovelSPECTScanGeneralControl
 {
-    public class NovelSPECTScanWidget : UserControl
+    public class NovelSPECTScanWidget : UserControl, INovelSPECTScanParamControlEventHandle
     {
         public enum enPositionParamPage
         {
@@ -20,6 +21,7 @@ namespace NovelSPECTScanGeneralControl
         private readonly TextBlock m_title = new TextBlock { FontWeight = FontWeights.Bold, Margin = new Thickness(4) };
         private readonly TabControl m_pages = new TabControl();
         private readonly WrapPanel m_commandBar = new WrapPanel { HorizontalAlignment = HorizontalAlignment.Right };
+        private readonly List<INovelSPECTScanParamControl> m_paramControls = new List<INovelSPECTScanParamControl>();
         private readonly Dictionary<string, ButtonBase> m_commandButtons = new Dictionary<string, ButtonBase>();
         private readonly List<NovelSPECTScanImagePanel> m_energyPanels = new List<NovelSPECTScanImagePanel>();
         private readonly NovelCTScanImagePanel m_ctPanel = new NovelCTScanImagePanel();
@@ -62,9 +64,20 @@ namespace NovelSPECTScanGeneralControl
             if (control == null)
                 return;
             var paramControl = control as INovelSPECTScanParamControl;
+            if (paramControl != null)
+            {
+                paramControl.ParamControlEventHandle = this;
+                m_paramControls.Add(paramControl);
+            }
             m_pages.Items.Add(new TabItem { Header = paramControl != null ? paramControl.ParamControlName : "", Content = control });
             if (m_pages.SelectedIndex < 0)
                 m_pages.SelectedIndex = 0;
+        }
+
+        public void OnParamChanged(INovelSPECTScanParamControl sourceParamControl, string paramName, object paramData)
+        {
+            foreach (var paramControl in m_paramControls.Where(c => c != sourceParamControl))
+                paramControl.RespondParamChanged(sourceParamControl, paramName, paramData);
         }
 
         public void TurnToPositionParamPage(enPositionParamPage page)

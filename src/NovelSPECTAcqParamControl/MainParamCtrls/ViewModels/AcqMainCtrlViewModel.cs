@@ -266,8 +266,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
 
         /// <summary>
         /// Only these five scan types create their stop and CT models here; TOMO takes the gated
-        /// whole-body branch. The other types leave the models null, and later code that uses them
-        /// expects them to exist.
+        /// whole-body branch. A later call (SetParams) keeps the models already made, so the panels
+        /// bound to them stay joined. The other types leave the models null, and later code that
+        /// uses them expects them to exist.
         /// </summary>
         private void SetVisibility(NovelScanType scanType)
         {
@@ -277,15 +278,15 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                 case NovelScanType.TGRTG_WHOLE:
                 case NovelScanType.NOVEL_SCAN_TOMO:
                     MainCtrlModel.StopConditionTGVisibility = System.Windows.Visibility.Visible;
-                    StopConditionTGModel = new AcqStopConditionTGModel();
+                    StopConditionTGModel = StopConditionTGModel ?? new AcqStopConditionTGModel();
                     MainCtrlModel.IsAcqContinousOrDynamicVisibility = System.Windows.Visibility.Visible;
                     MainCtrlModel.CTSetVisibility = System.Windows.Visibility.Visible;
-                    AcqCTSet = new AcqCTSetModel();
+                    AcqCTSet = AcqCTSet ?? new AcqCTSetModel();
                     break;
                 //门控心脏
                 case NovelScanType.TGRTG_HEART:
-                    StopConditionTGModel = new AcqStopConditionTGModel();
-                    AcqCTSet = new AcqCTSetModel();
+                    StopConditionTGModel = StopConditionTGModel ?? new AcqStopConditionTGModel();
+                    AcqCTSet = AcqCTSet ?? new AcqCTSetModel();
                     MainCtrlModel.StopConditionTGVisibility = System.Windows.Visibility.Visible;
                     MainCtrlModel.CTSetVisibility = System.Windows.Visibility.Visible;
                     MainCtrlModel.StopConditionBeatsVisibility = System.Windows.Visibility.Visible;
@@ -293,14 +294,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                 //CT全身
                 case NovelScanType.CTWhole:
                     MainCtrlModel.CTSetVisibility = System.Windows.Visibility.Visible;
-                    AcqCTSet = new AcqCTSetModel();
+                    AcqCTSet = AcqCTSet ?? new AcqCTSetModel();
                     break;
                 //时间动态
                 case NovelScanType.TGRTG_TIMEDYN:
                     MainCtrlModel.StopConditionTDVisibility = System.Windows.Visibility.Visible;
-                    StopConditionTDViewModel = new AcqStopConditionTDViewModel();
+                    StopConditionTDViewModel = StopConditionTDViewModel ?? new AcqStopConditionTDViewModel();
                     MainCtrlModel.CTSetVisibility = System.Windows.Visibility.Visible;
-                    AcqCTSet = new AcqCTSetModel();
+                    AcqCTSet = AcqCTSet ?? new AcqCTSetModel();
                     break;
                 default:
                     break;

@@ -68,8 +68,8 @@ public class InputRuleTests
     [Theory]
     [InlineData(0, "0", "0")]
     [InlineData(1, "1", "1")]
-    [InlineData(2, "0 1", "")]
-    [InlineData(-1, "0 1", "")]
+    [InlineData(2, "0 1 2", "2")]
+    [InlineData(-1, "0 1 2", "")]
     public void DetectorListFollowsTheDetectorChoice(int detector, string listed, string selected)
     {
         var model = new AcqStopConditionGeneralModel { Detector = "0" };

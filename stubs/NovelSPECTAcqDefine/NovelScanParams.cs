@@ -35,7 +35,7 @@ namespace NovelSPECTAcqDefine
     {
         public enum TomoScanMode { STEP_MODE = 0, CONTINUAL_MODE = 1 }
 
-        public enum CountsReachOnDetectorType { Detector1 = 0, Detector2 = 1 }
+        public enum CountsReachOnDetectorType { Detector1 = 0, Detector2 = 1, BothDetectors = 2 }
 
         public TomoScanMode eTomoScanMode;
         public bool bContinuous;

@@ -146,7 +146,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                         if (!string.IsNullOrEmpty(paramData.ToString()))
                         {
                             var newValue = Convert.ToInt32(paramData);
-                            AcqMain.AcqPositionModel.ScanDirection = newValue;
+                            AcqMain.AcqFOVSet.AcqScanDirection = newValue;
                             // Direction, bed number, overlap and extender changes recompute table
                             // positions. Table height and scan part do not.
                             AcqMain.OnCalcTablePositionCommand();
@@ -156,7 +156,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                         if (!string.IsNullOrEmpty(paramData.ToString()))
                         {
                             var newValue = Convert.ToInt32(paramData);
-                            AcqMain.AcqPositionModel.BedNumber = newValue;
+                            AcqMain.AcqFOVSet.FovNum = newValue;
                             AcqMain.OnCalcTablePositionCommand();
                         }
                         break;
@@ -164,7 +164,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                         if (!string.IsNullOrEmpty(paramData.ToString()))
                         {
                             var newValue = Convert.ToInt32(paramData);
-                            AcqMain.AcqPositionModel.OverlappingRange = newValue;
+                            AcqMain.AcqFOVSet.FovOverLap = newValue;
                             AcqMain.OnCalcTablePositionCommand();
                         }
                         break;

@@ -498,6 +498,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                     case 5:
                         StaticScanStopCriteria.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.LeftLateral;
                         break;
+                    case 6:
+                        StaticScanStopCriteria.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.Left_Anterior_Oblique;
+                        break;
                 }
             }
             if (PatientPositionType != null)
@@ -521,6 +524,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                         break;
                     case 5:
                         StaticScanStopCriteria.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Hyper;
+                        break;
+                    case 6:
+                        StaticScanStopCriteria.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Prone;
                         break;
                 }
             }

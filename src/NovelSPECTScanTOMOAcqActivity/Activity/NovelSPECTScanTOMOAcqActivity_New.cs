@@ -165,8 +165,10 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
             base.Serialize(stream);
             NovelSPECTAcqParamSerializeHelper.Serialize(stream, ref SPECTScanParam);
 
-            // Loaded parameters are pushed back into the controls only for a plain TOMO scan type.
-            if (!stream.IsSaving() && SPECTScanParam != null && this.SPECTScanParam.genenralScanParam.eScanType == NovelScanType.NOVEL_SCAN_TOMO)
+            // Loaded parameters are pushed back into the controls for each TOMO scan type that
+            // GetCurrentScanType produces (plain, whole-body and gated TOMO).
+            var loadedScanType = SPECTScanParam?.genenralScanParam.eScanType;
+            if (!stream.IsSaving() && SPECTScanParam != null && (loadedScanType == NovelScanType.NOVEL_SCAN_TOMO || loadedScanType == NovelScanType.NOVEL_SCAN_WHOLE_BODY_TOMO || loadedScanType == NovelScanType.NOVEL_SCAN_GATED_TOMO))
             {
                 InitTOMOModule(SPECTScanParam);
             }
@@ -179,6 +181,7 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
             if (mainScanParamCtrl.AcqMain.AcqCTSet.CTEnable)
             {
                 this.OnAddCTScanParamControl();
+                this.OnProtoSourceChanged();
             }
             else
             {
@@ -525,10 +528,8 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
 
             this.advanceSettingControl.GetParams(ref this.SPECTScanParam.genenralScanParam);
             this.SPECTScanParam.genenralScanParam.eScanType = ScanActivityType;
-            NovelTools.CreateXml(strParamPath, this.SPECTScanParam);
-            // Called after the XML is written, so any scan-type change it makes is not in the
-            // saved file.
             this.GetCurrentScanType();
+            NovelTools.CreateXml(strParamPath, this.SPECTScanParam);
             return true;
         }
 
@@ -590,14 +591,14 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
         /// <returns></returns>
         protected override bool GenerateAcqParam(ref NmScanEntireProtoParam acqParam)
         {
-            // The pixel size must be computed before the controls are read; failure aborts
-            // locking.
+            ConfigAcqParam();
+            // The pixel size is computed from the values just read from the controls; failure
+            // aborts locking.
             if (!SPECTAcqParamFun.CalcPixelSize(ref SPECTScanParam.detectorImageParam))
             {
                 MessageBox.Show("计算像素尺寸失败", "锁定参数", MessageBoxButton.OK, MessageBoxImage.Exclamation);
                 return false;
             }
-            ConfigAcqParam();
             if (!CheckParam(this.SPECTScanParam))
                 return false;
             return NovelSPECTAcqParamHelper.Instance.SetTomoAcqParam(this.SPECTScanParam, ref acqParam);
@@ -1230,8 +1231,7 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
 
             if (this.NMLocation != null)
             {
-                // Unlike ExitCTMode, this writes the unscaled bed scale with default formatting.
-                mainScanParamCtrl.AcqMain.AcqPositionModel.StartTablePosition = NMLocation.StartBedScale.ToString();
+                mainScanParamCtrl.AcqMain.AcqPositionModel.StartTablePosition = (NMLocation.StartBedScale / 10.0).ToString("f1");
                 mainScanParamCtrl.AcqMain.AcqFOVSet.FovNum = NMLocation.BedNumber;
             }
 

@@ -54,7 +54,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// </summary>
         private double acqFrameAngle = 3;
 
-        private string acqDateUnit = null;
+        private string acqDateUnit = "0";
 
         private string energcyPresets = null;
 
@@ -589,6 +589,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             locationParam.eRotationDir = (NovelScanLocationParam.RotationDirectionType)this.AcqRotationOrientationType;
             tomoScanStopCriteria.dStepAngle = this.AcqFrameAngle;
             tomoScanStopCriteria.bContinuous = (this.StopMode == TOMOStopMode.IsContinuation);
+            tomoScanStopCriteria.nDynamicTomoRotations = this.Rotations;
             // The number of angles is the arc divided by the step, rounded to the nearest whole
             // number. For example, 360 / 3 gives 120, and 180 / 7 rounds 25.7 to 26. A frame angle
             // of 0 gives infinity, and Convert.ToInt32 then throws OverflowException.
@@ -647,9 +648,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 tomoScanStopCriteria.bStopByCounts = (this.StepStopMode == TOMOStepStopMode.IsByCount);
                 tomoScanStopCriteria.bStopOnTime = (this.StepStopMode == TOMOStepStopMode.IsByTime);
                 tomoScanStopCriteria.nKCountsPerAngle = this.KCountsPerAngle;
-                // Detector holds the enum value as a string. A null string converts to 0, and an
-                // empty string throws FormatException.
-                tomoScanStopCriteria.eReachOnDetector = (NovelTomoScanStopCriteria.CountsReachOnDetectorType)Convert.ToInt32(this.Detector);
+                // Detector holds the enum value as a string. With no detector chosen (null or
+                // empty) 0 is written; the lock's detector check then refuses the parameters.
+                tomoScanStopCriteria.eReachOnDetector = (NovelTomoScanStopCriteria.CountsReachOnDetectorType)(string.IsNullOrEmpty(this.Detector) ? 0 : Convert.ToInt32(this.Detector));
             }
             else
             {
@@ -669,8 +670,6 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                     // 0.
                     tomoScanStopCriteria.nRotationSpeedUnit = 0;
                 }
-
-                tomoScanStopCriteria.nDynamicTomoRotations = this.Rotations;
 
                 tomoScanStopCriteria.eTomoScanMode = NovelTomoScanStopCriteria.TomoScanMode.CONTINUAL_MODE;
             }

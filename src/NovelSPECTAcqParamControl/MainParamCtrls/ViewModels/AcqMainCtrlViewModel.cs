@@ -988,18 +988,18 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         {
             if (AcqPositionModel != null)
             {
-                CalcTablePosition(AcqPositionModel);
-                PositionAction?.Invoke();
+                if (CalcTablePosition(AcqPositionModel))
+                    PositionAction?.Invoke();
             }
         }
 
-        private void CalcTablePosition(AcqPositionModel acqPosition)
+        private bool CalcTablePosition(AcqPositionModel acqPosition)
         {
             // An empty string or a lone "-" cannot be parsed as a number, so the calculation stops
-            // here and the end position is left unchanged.
+            // here, the end position is left unchanged and false is returned.
             if (string.IsNullOrEmpty(acqPosition.StartTablePosition) || acqPosition.StartTablePosition.Contains("-") && acqPosition.StartTablePosition.Length <= 1)
             {
-                return;
+                return false;
             }
             // Without the extender, negative start positions are not allowed, so a leading minus
             // sign is stripped and the value becomes positive.
@@ -1035,6 +1035,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             // The total range is the same covered length as above, made non-negative. With the
             // example numbers it is 110.
             AcqFOVSet.AcqTotalRange = Math.Abs(AcqFOVSet.FovNum * Convert.ToSingle(AcqPositionModel.DetectorWith) - (AcqFOVSet.FovNum - 1) * AcqFOVSet.FovOverLap);
+            return true;
         }
 
         /// <summary>
@@ -1043,13 +1044,13 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         /// </summary>
         private void ValidateStartPosition(string positon)
         {
-            // This only normalises the text held on the model. The number clamped below is parsed
-            // from the parameter string, which is passed in unchanged.
+            // A minus sign anywhere in the text is moved to the front ("5-" becomes "-5"), and the
+            // number clamped below is parsed from that normalised text.
             if (positon.Contains("-"))
             {
                 AcqPositionModel.StartTablePosition = "-" + AcqPositionModel.StartTablePosition.Replace("-", " ").Trim();
             }
-            double iStartPostion = Convert.ToDouble(positon);
+            double iStartPostion = Convert.ToDouble(AcqPositionModel.StartTablePosition);
             double minPosition = 0;
             // The upper limit is fixed at 200. The lower limit is 0, unless the extender lowers
             // it.

@@ -4,7 +4,8 @@ using NovelSPECTAcqDefine;
 using NovelSPECTAcqParamControl.MainParamCtrls.ViewModels;
 using Xunit;
 
-// Issue 4: the time-dynamic stop panel's commands edit the root model's phase list.
+// The time-dynamic stop panel's commands (add, insert before/after, update, remove, move up/down)
+// edit the root model's phase list.
 public class StopConditionTests
 {
     // Edits the values on AcqStopCondition to phase n, then runs the command.

@@ -23,16 +23,13 @@ namespace NovelComplexAcqActivity
         public NmScanEntireProtoParam CurrentNMScanParam { get; set; }
         public RegisterDTO CurrentRegistInfo { get; set; }
 
-        /// <summary>Copies the protocol's current settings into param (created when null).</summary>
+        /// <summary>Hands the protocol's CT parameters over (created when null; nothing here reads them).</summary>
         public void GetParams(ref NovelCTScanParam param)
         {
             if (param == null)
             {
                 param = new NovelCTScanParam();
             }
-            param.IsCTLocationModel = IsCTLocationModel;
-            param.TableHeight = CurrentTableHeight;
-            param.EnergySetCount = EnergySetCount;
         }
 
         /// <summary>The callback receives the progress of the CT tasks the protocol runs.</summary>

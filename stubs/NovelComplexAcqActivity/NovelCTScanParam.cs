@@ -3,8 +3,5 @@ namespace NovelComplexAcqActivity.NovelCTParamCtrls.Utils
 {
     public class NovelCTScanParam
     {
-        public bool IsCTLocationModel;
-        public float TableHeight;
-        public int EnergySetCount;
     }
 }

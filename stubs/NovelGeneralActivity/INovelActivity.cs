@@ -7,9 +7,5 @@ namespace NovelGeneralActivity
 
     public enum eActivityStateType
     {
-        ActivityStateNone,
-        ActivityStateReady,
-        ActivityStateRunning,
-        ActivityStateFinished
     }
 }

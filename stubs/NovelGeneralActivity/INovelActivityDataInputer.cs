@@ -3,8 +3,7 @@ namespace NovelGeneralActivity
 {
     public enum eDataSourceType
     {
-        DB,
-        Activity
+        DB
     }
 
     public class NovelActivityDataType

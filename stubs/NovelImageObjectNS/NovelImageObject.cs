@@ -7,8 +7,6 @@ namespace NovelImageObjectNS
         /// <summary>Where an image keeps its pixels.</summary>
         public enum ImageMemoryMode
         {
-            /// <summary>The host decides (default).</summary>
-            Auto,
             /// <summary>The pixels always stay in memory.</summary>
             AlwaysMemory
         }

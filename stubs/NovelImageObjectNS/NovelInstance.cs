@@ -25,11 +25,6 @@ namespace NovelImageObjectNS
         public void CreateImage<TP>(int width, int height, int bitsAllocated, int bitsStored, int highBit, bool isSigned,
             TP[] pixels, double[] pixelSpacing, double[] position, double[] orientation, int frames, int planarConfiguration)
         {
-            if (pixels == null)
-                throw new ArgumentNullException("pixels");
-            if (width <= 0 || height <= 0 || frames <= 0 || pixels.Length < (long)width * height * frames)
-                throw new ArgumentException("pixels do not fit the image size");
-
             m_pixels = (TP[])pixels.Clone();
             Width = width;
             Height = height;

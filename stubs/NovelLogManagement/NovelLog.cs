@@ -9,8 +9,6 @@ namespace NovelLogManagement
     public enum Log4NetLevel
     {
         Debug,
-        Info,
-        Warn,
         Error
     }
 

@@ -11,23 +11,4 @@ namespace NovelMedicalInterface.Serialize
 
         Stream Stream { get; }
     }
-
-    /// <summary>A serialize stream over any System.IO.Stream.</summary>
-    public class SerializeStream : ISerializeStream
-    {
-        private readonly bool _saving;
-
-        public SerializeStream(Stream stream, bool saving)
-        {
-            Stream = stream;
-            _saving = saving;
-        }
-
-        public Stream Stream { get; private set; }
-
-        public bool IsSaving()
-        {
-            return _saving;
-        }
-    }
 }

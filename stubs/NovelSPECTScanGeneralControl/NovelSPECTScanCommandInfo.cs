@@ -26,16 +26,12 @@ namespace NovelSPECTScanGeneralControl
     public enum eSPECTScanWidgetCommandState
     {
         Enabled,
-        Disabled,
-        Checked,
-        Unchecked
+        Checked
     }
 
     /// <summary>Receives the commands of the widget (the acquisition activity).</summary>
     public interface INovelSPECTScanWidgetCommandOwner
     {
         void OnSPECTScanCommand(string strCommand, object data);
-
-        int OnCustomPanelCommand(string strCommandID, object value);
     }
 }

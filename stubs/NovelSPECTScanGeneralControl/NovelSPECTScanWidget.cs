@@ -108,7 +108,7 @@ namespace NovelSPECTScanGeneralControl
             }
         }
 
-        /// <summary>Enables, disables, checks or unchecks the button of the command; unknown IDs are ignored.</summary>
+        /// <summary>Enables or checks the button of the command; unknown IDs are ignored.</summary>
         public void UpdateCommandState(string commandID, eSPECTScanWidgetCommandState state)
         {
             ButtonBase button;
@@ -120,14 +120,8 @@ namespace NovelSPECTScanGeneralControl
                 case eSPECTScanWidgetCommandState.Enabled:
                     button.IsEnabled = true;
                     break;
-                case eSPECTScanWidgetCommandState.Disabled:
-                    button.IsEnabled = false;
-                    break;
                 case eSPECTScanWidgetCommandState.Checked:
                     if (toggle != null) toggle.IsChecked = true;
-                    break;
-                case eSPECTScanWidgetCommandState.Unchecked:
-                    if (toggle != null) toggle.IsChecked = false;
                     break;
             }
         }

@@ -1,7 +1,6 @@
 // Stand-in for the workstation host: controller of a scout image on which the SPECT scan scope
 // (one range per bed position) and the CT scan scopes (one range per CT protocol, keyed by the
 // protocol as tag) are drawn. All ranges are in bed scale.
-using System;
 using System.Collections.Generic;
 using NovelImageControllerNS;
 using NovelImageInterface;
@@ -17,32 +16,18 @@ namespace NovelSPECTScanImageControllerNS
             public double End;
         }
 
-        private readonly List<ScanScope> m_spectScopes = new List<ScanScope>();
         private readonly List<ScanScope> m_ctScopes = new List<ScanScope>();
 
-        /// <summary>Number of SPECT bed positions on the image.</summary>
+        /// <summary>Number of SPECT bed positions drawn on the image: none here (no scope is drawn).</summary>
         public int SPECTScanScopeCount
         {
-            get { return m_spectScopes.Count; }
+            get { return 0; }
         }
 
-        /// <summary>Host side: adds the scope of one more SPECT bed position.</summary>
-        public void AddSPECTScanScopeInBedScale(double start, double end)
-        {
-            m_spectScopes.Add(new ScanScope { Start = start, End = end });
-        }
-
-        /// <summary>The whole SPECT range: from the lowest to the highest edge of all bed positions (0, 0 if none).</summary>
+        /// <summary>The whole SPECT range drawn on the image: 0, 0 here (no scope is drawn).</summary>
         public void GetSPECTScanScopeInBedScale(ref double start, ref double end)
         {
             start = end = 0;
-            for (int i = 0; i < m_spectScopes.Count; i++)
-            {
-                double low = Math.Min(m_spectScopes[i].Start, m_spectScopes[i].End);
-                double high = Math.Max(m_spectScopes[i].Start, m_spectScopes[i].End);
-                start = i == 0 ? low : Math.Min(start, low);
-                end = i == 0 ? high : Math.Max(end, high);
-            }
         }
 
         public int CTScanScopeCount

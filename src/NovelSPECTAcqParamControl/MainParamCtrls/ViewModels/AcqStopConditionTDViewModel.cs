@@ -12,7 +12,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
     public class AcqStopConditionTDViewModel : BaseViewModel
     {
         /// <summary>
-        /// Backing list for DataSource; it stays null until DataSource is assigned.
+        /// Backing list for DataSource; the constructor assigns it the root model's phase list.
         /// </summary>
         private ObservableCollection<AcqStopConditionTDModel> Conditions;
 

@@ -9,7 +9,8 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.MainParamCtrls
     public partial class AcqEnergyCorrectSet : UserControl
     {
         /// <summary>
-        /// Code-behind only builds the controls declared in the XAML; it adds no logic.
+        /// Builds the controls declared in the XAML; a new energy preset goes to the view model's
+        /// EnergySelectionChanged command.
         /// </summary>
         public AcqEnergyCorrectSet()
         {

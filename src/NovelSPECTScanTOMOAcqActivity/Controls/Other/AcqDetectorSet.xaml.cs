@@ -9,7 +9,8 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.Other
     public partial class AcqDetectorSet : UserControl
     {      
         /// <summary>
-        /// Loads the empty XAML grid; this panel adds no controls of its own.
+        /// Builds the detector controls declared in the XAML; a new gantry mode goes to the view
+        /// model's GantryModeChanged command.
         /// </summary>
         public AcqDetectorSet()
         {

@@ -8,7 +8,8 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.Other
     public partial class AcqFOVSet : UserControl
     {
         /// <summary>
-        /// Loads the empty XAML grid; this panel adds no controls of its own.
+        /// Builds the FOV controls declared in the XAML; a changed FOV value or scan direction
+        /// recalculates the table position.
         /// </summary>
         public AcqFOVSet()
         {

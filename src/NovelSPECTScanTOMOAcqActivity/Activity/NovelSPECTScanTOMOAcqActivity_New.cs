@@ -166,9 +166,9 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
             NovelSPECTAcqParamSerializeHelper.Serialize(stream, ref SPECTScanParam);
 
             // Loaded parameters are pushed back into the controls for each TOMO scan type that
-            // GetCurrentScanType produces (plain, whole-body and gated TOMO).
+            // GetCurrentScanType produces (plain, whole-body and gated TOMO); null parameters match none.
             var loadedScanType = SPECTScanParam?.genenralScanParam.eScanType;
-            if (!stream.IsSaving() && SPECTScanParam != null && (loadedScanType == NovelScanType.NOVEL_SCAN_TOMO || loadedScanType == NovelScanType.NOVEL_SCAN_WHOLE_BODY_TOMO || loadedScanType == NovelScanType.NOVEL_SCAN_GATED_TOMO))
+            if (!stream.IsSaving() && (loadedScanType == NovelScanType.NOVEL_SCAN_TOMO || loadedScanType == NovelScanType.NOVEL_SCAN_WHOLE_BODY_TOMO || loadedScanType == NovelScanType.NOVEL_SCAN_GATED_TOMO))
             {
                 InitTOMOModule(SPECTScanParam);
             }

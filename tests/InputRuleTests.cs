@@ -63,6 +63,9 @@ public class InputRuleTests
         model.StopTime = "0.25";
         Assert.Equal(2, model.NumberType);
         Assert.Equal("0.2", model.StopTime);
+
+        model.StopDateUnit = "0";                                       // 0.2 is no whole number of seconds
+        Assert.Null(model.StopTime);
     }
 
     [Theory]

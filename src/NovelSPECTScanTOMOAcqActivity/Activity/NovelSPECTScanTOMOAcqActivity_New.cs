@@ -1123,8 +1123,9 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
             }
             catch (Exception ex)
             {
-                // Any error is logged and the method still reports success.
+                // Any error is logged and reported as a failure.
                 NovelLog.WriteLog(Log4NetLevel.Error, "NovelMedicalStation", "ExitCTMode", "1018 ExitCTMode catch ex, error: {0}", ex.Message);
+                return false;
             }
             return true;
         }

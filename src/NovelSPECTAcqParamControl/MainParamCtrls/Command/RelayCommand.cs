@@ -17,11 +17,6 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Command
         /// </summary>
         private readonly Predicate<object> m_canExcute;
         /// <summary>
-        /// 添加或删除指定命令是否应执行的处理 程序。
-        /// </summary>
-        public event EventHandler CanExecuteChanged;
-
-        /// <summary>
         /// Initializes a new instance of the RelayCommand class.
         /// </summary>
         /// <param name="excute"> The excute.</param>
@@ -67,8 +62,11 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Command
             m_excute(parameter);
         }
 
-        // 这段代码保证CanExcuteChanged能自动执行
-        public event EventHandler CanExcuteChanged
+        /// <summary>
+        /// 添加或删除指定命令是否应执行的处理 程序。
+        /// </summary>
+        // 这段代码保证CanExecuteChanged能自动执行
+        public event EventHandler CanExecuteChanged
         {
             add { CommandManager.RequerySuggested += value; }
             remove { CommandManager.RequerySuggested -= value; }

@@ -116,22 +116,10 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// <returns></returns>
         public bool SetParams(NovelTomoScanStopCriteria scanStopCriteria)
         {
-            // Only a true flag is copied; a false bEnableCT leaves CTEnable as it was.
-            if (scanStopCriteria.bEnableCT)
-            {
-                this.CTEnable = scanStopCriteria.bEnableCT;
-            }
-
-            // A true scout flag sets NMLocationModel. A false one sets CTLocationModel to true and
-            // leaves NMLocationModel unchanged.
-            if (scanStopCriteria.bEnableScoutByNM)
-            {
-                this.NMLocationModel = scanStopCriteria.bEnableScoutByNM;
-            }
-            else
-            {
-                this.CTLocationModel = !scanStopCriteria.bEnableScoutByNM;
-            }
+            // Both flags are copied as loaded; the two location modes stay opposite.
+            this.CTEnable = scanStopCriteria.bEnableCT;
+            this.NMLocationModel = scanStopCriteria.bEnableScoutByNM;
+            this.CTLocationModel = !scanStopCriteria.bEnableScoutByNM;
 
             return true;
         }
@@ -143,19 +131,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         public bool SetParams(NovelGatedTomoScanStopCriteria gatedTomoScanStopCriteria)
         {
             // Same copying rules as the ungated overload above.
-            if (gatedTomoScanStopCriteria.bEnableCT)
-            {
-                this.CTEnable = gatedTomoScanStopCriteria.bEnableCT;
-            }
-
-            if (gatedTomoScanStopCriteria.bEnableScoutByNM)
-            {
-                this.NMLocationModel = gatedTomoScanStopCriteria.bEnableScoutByNM;
-            }
-            else
-            {
-                this.CTLocationModel = !gatedTomoScanStopCriteria.bEnableScoutByNM;
-            }
+            this.CTEnable = gatedTomoScanStopCriteria.bEnableCT;
+            this.NMLocationModel = gatedTomoScanStopCriteria.bEnableScoutByNM;
+            this.CTLocationModel = !gatedTomoScanStopCriteria.bEnableScoutByNM;
             return true;
         }
 

@@ -240,8 +240,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// <summary>
         /// Checks val against unit "0"..."3" and converts it to milliseconds in vl. Every unit
         /// allows up to 8.64e+7 ms (24 h). The lower limits are 1000, 60000, 500 and 360000 ms. The
-        /// result is also written to stopTime. A null, empty, out-of-range or unknown-unit value
-        /// returns null, and vl is then 1 for null or empty input.
+        /// result is also written to stopTime. A null, empty, non-numeric, out-of-range or
+        /// unknown-unit value returns null, and vl is then 1 for null or empty input.
         /// </summary>
         public string VerificationInput(string stopDateUnit, string val, out double vl)
         {
@@ -252,22 +252,22 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 switch (stopDateUnit)
                 {
                     case "0":
-                        // Units "0" to "2" are parsed with Convert.ToInt32, so input like "1.5"
-                        // throws FormatException.
-                        temp = Convert.ToInt32(val) * 1000;
+                        // Units "0" to "2" take whole numbers only: input like "1.5" or text is
+                        // rejected (0 ms). The product is taken in double, so it cannot wrap.
+                        temp = int.TryParse(val, out int seconds) ? seconds * 1000.0 : 0;
                         newVal = (1000 <= temp && temp <= 8.64e+7) ? val : null;
                         break;
                     case "1":
-                        temp = Convert.ToInt32(val) * 60 * 1000;
+                        temp = int.TryParse(val, out int minutes) ? minutes * 60 * 1000.0 : 0;
                         newVal = (60000 <= temp && temp <= 8.64e+7) ? val : null;
                         break;
                     case "2":
-                        temp = Convert.ToInt32(val);
+                        temp = int.TryParse(val, out int milliseconds) ? milliseconds : 0;
                         newVal = (500 <= temp && temp <= 8.64e+7) ? val : null;
                         break;
                     case "3":
                         // Hours: 0.1 h = 360000 ms is the lowest value accepted.
-                        temp = Convert.ToDouble(val) * 60 * 60 * 1000;
+                        temp = double.TryParse(val, out double hours) ? hours * 60 * 60 * 1000 : 0;
                         newVal = (360000 <= temp && temp <= 8.64e+7) ? this.stopTime = val : null;
                         break;
                     default:

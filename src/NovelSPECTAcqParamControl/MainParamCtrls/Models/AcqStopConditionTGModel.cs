@@ -525,7 +525,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                     case "0"://秒
                         // Seconds are allowed from 1 s to 24 h. For example, 30 gives 30000 ms and
                         // is accepted, and 0 is rejected.
-                        multipleTime = Convert.ToInt32(strTimePerAngle) * 1000;
+                        multipleTime = Convert.ToInt32(strTimePerAngle) * 1000.0;
                         if (multipleTime >= 1000 && multipleTime <= 86400000) 
                         {
                             ss = strTimePerAngle;
@@ -537,8 +537,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                         break;
                     case "1"://分钟
                         // Minutes are allowed from 1 min to 24 h, that is 1 to 1440. The product
-                        // is done in int, then widened to double.
-                        multipleTime = Convert.ToInt32(strTimePerAngle) * 60 * 1000;
+                        // is done in double, so a large value cannot wrap into the range.
+                        multipleTime = Convert.ToInt32(strTimePerAngle) * 60 * 1000.0;
                         if (multipleTime >= 60 * 1000 && multipleTime <= 86400000) 
                         {
                             ss = strTimePerAngle;
@@ -582,8 +582,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 return true;
             }
 
-            // Keeps the user's preset choice before the energy-set refresh below. The refresh runs
-            // later and resets EnergcyPresets to the first set.
+            // Keeps the user's preset choice before the energy-set refresh below. The refresh resets
+            // EnergcyPresets to the first set; the check after it restores the choice.
             var energcyPresetsTemp = this.EnergcyPresets;
             tomoScanStopCriteria.dImagineArc = this.AcqTotalAngles;
             locationParam.eRotationDir = (NovelScanLocationParam.RotationDirectionType)this.AcqRotationOrientationType;
@@ -599,28 +599,22 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 var temp = NovelSPECTAcqConfig.Instance.GetEnergySession(detectorImageParam.strEnergySession);
                 if (temp != null)
                 {
-                    // The refresh is posted through a new DispatcherSynchronizationContext, which
-                    // wraps the dispatcher of the worker thread. It runs after this method
-                    // returns, so the strReachOnEnergySet written below comes from the old
-                    // EnergySetDataSource.
-                    ThreadPool.QueueUserWorkItem(d =>
+                    // The refresh is sent through the dispatcher of the calling (UI) thread and runs
+                    // before the preset check below, which then uses the session's energy sets.
+                    new DispatcherSynchronizationContext().Send(pl =>
                     {
-                        SynchronizationContext.SetSynchronizationContext(new DispatcherSynchronizationContext());
-                        SynchronizationContext.Current.Post(pl =>
+                        this.energySets.Clear();
+                        foreach (var s in temp.vecEnergySets)
                         {
-                            this.energySets.Clear();
-                            foreach (var s in temp.vecEnergySets)
-                            {
-                                this.energySets.Add(s);
-                            }
-                            this.EnergySetDataSource = this.energySets;
+                            this.energySets.Add(s);
+                        }
+                        this.EnergySetDataSource = this.energySets;
 
-                            if (this.energySets.Count() > 0)
-                                this.EnergcyPresets = this.energySets[0].strEnergySetName;
-                            else
-                                this.EnergcyPresets = "";
-                        }, null);
-                    });
+                        if (this.energySets.Count() > 0)
+                            this.EnergcyPresets = this.energySets[0].strEnergySetName;
+                        else
+                            this.EnergcyPresets = "";
+                    }, null);
 
                 }
             }
@@ -641,10 +635,10 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 // AcqDateUnit must hold an integer string here. A null unit gives 0, which means
                 // seconds.
                 tomoScanStopCriteria.ndateUnit = Convert.ToInt32(this.AcqDateUnit);
-                // The record holds milliseconds. Unit 0 multiplies by 1000, and any other unit is
-                // taken as minutes. For example, 2 minutes gives 120000. Hours (unit 3) are scaled
-                // as minutes.
-                tomoScanStopCriteria.nTimePerAngle = tomoScanStopCriteria.ndateUnit.Equals(0) ? this.TimePerAngle * 1000 : this.TimePerAngle * 60 * 1000;
+                // The record holds milliseconds. Unit 0 multiplies by 1000, unit 3 (hours) by
+                // 3600000, and any other unit is taken as minutes. For example, 2 minutes gives
+                // 120000.
+                tomoScanStopCriteria.nTimePerAngle = tomoScanStopCriteria.ndateUnit.Equals(0) ? this.TimePerAngle * 1000 : this.TimePerAngle * (tomoScanStopCriteria.ndateUnit.Equals(3) ? 60 : 1) * 60 * 1000;
                 tomoScanStopCriteria.bStopByCounts = (this.StepStopMode == TOMOStepStopMode.IsByCount);
                 tomoScanStopCriteria.bStopOnTime = (this.StepStopMode == TOMOStepStopMode.IsByTime);
                 tomoScanStopCriteria.nKCountsPerAngle = this.KCountsPerAngle;
@@ -715,7 +709,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 // This reverses the millisecond scaling in GetParams using integer division. For
                 // example, 90500 ms gives 90 s, and in minutes 90000 ms gives 1, so the fraction
                 // is lost.
-                this.TimePerAngle = this.AcqDateUnit.Equals("0") ? tomoScanStopCriteria.nTimePerAngle / 1000 : tomoScanStopCriteria.nTimePerAngle / 60 / 1000;
+                this.TimePerAngle = this.AcqDateUnit.Equals("0") ? tomoScanStopCriteria.nTimePerAngle / 1000 : tomoScanStopCriteria.nTimePerAngle / (this.AcqDateUnit.Equals("3") ? 60 : 1) / 60 / 1000;
                 this.KCountsPerAngle = tomoScanStopCriteria.nKCountsPerAngle;
                 this.Detector = Convert.ToInt32(tomoScanStopCriteria.eReachOnDetector).ToString();
                 this.EnergcyPresets = tomoScanStopCriteria.strReachOnEnergySet;

@@ -56,8 +56,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
                 e.Key == Key.Down ||
                 e.Key == Key.OemMinus ||
                 e.Key == Key.Subtract||
-                e.Key==Key.Return) || 
-                e.Key == Key.OemPeriod;
+                e.Key==Key.Return);
 
             // Ctrl+A is let through so select-all still works.
             isNumberAndBackKey = isNumberAndBackKey || (e.KeyboardDevice.Modifiers == ModifierKeys.Control &&
@@ -75,7 +74,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
             if (numberType == NumberType.Decimal)
             {
                 var text = textBox.Text;
-                // The numpad decimal key is accepted only in Decimal boxes.
+                // Both decimal point keys are accepted only in Decimal boxes.
                 isNumberAndBackKey = isNumberAndBackKey || e.Key == Key.OemPeriod || e.Key == Key.Decimal;
 
                 if (e.Key == Key.OemPeriod || e.Key == Key.Decimal)

@@ -21,10 +21,12 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-
-
-            // Returns the mode named by the parameter, so a checked radio button writes its own
-            // mode.
+            // A button that is being unchecked writes nothing; the checked one writes its own
+            // mode, the one named by the parameter.
+            if (value is false)
+            {
+                return Binding.DoNothing;
+            }
             return (AcqStopConditionTGModel.TOMOStopMode)int.Parse(parameter.ToString());
         }
     }

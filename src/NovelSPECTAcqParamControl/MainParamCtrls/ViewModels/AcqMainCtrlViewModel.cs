@@ -148,6 +148,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             set
             {
                 gantryMode = value;
+                OnPropertyChanged("GantryMode");
             }
         }
 
@@ -223,16 +224,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                 new NovelValue(){Name="256*256"},
                 new NovelValue(){Name="512*512"}
             };
-            // The GantryMode setter raises no change notice, so bindings see this list only if
-            // they read it afterwards.
             GantryMode = new ObservableCollection<NovelValue>()
             {
                 new NovelValue(){Name="H模式",Value="0"},
                 new NovelValue(){Name="L模式",Value="1"}
             };
 
-            // The mode stored on the position model drives the angle lists. This needs
-            // StopConditionTGModel to be non-null.
+            // The mode stored on the position model drives the angle lists of the gated stop
+            // model; scan types without one keep only the mode.
             DetectorModeChanged(AcqPositionModel.DetectorMode);
         }
 
@@ -267,8 +266,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         /// <summary>
         /// Only these five scan types create their stop and CT models here; TOMO takes the gated
         /// whole-body branch. A later call (SetParams) keeps the models already made, so the panels
-        /// bound to them stay joined. The other types leave the models null, and later code that
-        /// uses them expects them to exist.
+        /// bound to them stay joined. The other types leave the models null; the angle lists and
+        /// Get/SetParams skip a missing one.
         /// </summary>
         private void SetVisibility(NovelScanType scanType)
         {
@@ -519,12 +518,16 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         /// detectorModel must unbox to GantryDetectorMode; a boxed int works for this. H with both
         /// detectors offers 360 and 180, H with one detector offers only 360, and L offers 90 and
         /// 180. The angle lists are then rebuilt in this order: total angle, per-detector angle,
-        /// frame angles.
+        /// frame angles. Without a gated stop model only the mode is kept.
         /// </summary>
         public void DetectorModeChanged(object detectorModel)
         {
             NovelScanLocationParam.GantryDetectorMode eMode = (NovelScanLocationParam.GantryDetectorMode)detectorModel;
             CurrentDetectorMode = eMode;
+            if (StopConditionTGModel == null)
+            {
+                return;
+            }
             if (CurrentDetectorMode == NovelScanLocationParam.GantryDetectorMode.H)
             {
                 // Both detectors must be ticked before the 180 option appears in H mode.
@@ -1028,9 +1031,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             }
             else
             {
-                // A single FOV covers exactly one detector width and always ends forward of the
-                // start, whatever the scan direction.
-                acqPosition.EndTablePosition = (Convert.ToDouble(acqPosition.StartTablePosition) + acqPosition.DetectorWith).ToString();
+                // A single FOV covers exactly one detector width, forward or backward by the scan
+                // direction as above.
+                acqPosition.EndTablePosition = (Convert.ToDouble(acqPosition.StartTablePosition) + (AcqFOVSet.AcqScanDirection.Equals(0) ? 1 : -1) * acqPosition.DetectorWith).ToString();
             }
             // The total range is the same covered length as above, made non-negative. With the
             // example numbers it is 110.
@@ -1204,13 +1207,13 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             // This is cleared before the gated model fills the criteria, so a stale energy name is
             // never carried over.
             tomoScanStopCriteria.strReachOnEnergySet = "";
-            StopConditionTGModel.GetParams(ref locationScanParam, ref detectorImageParam, ref tomoScanStopCriteria);
+            StopConditionTGModel?.GetParams(ref locationScanParam, ref detectorImageParam, ref tomoScanStopCriteria);
             // The table positions are taken from the position strings last, so they override
             // anything the sub-models wrote. Non-numeric text throws FormatException.
             tomoScanStopCriteria.nStartScanPos = Convert.ToDouble(AcqPositionModel.StartTablePosition);
             tomoScanStopCriteria.nStopScanPos = Convert.ToDouble(AcqPositionModel.EndTablePosition);
 
-            AcqCTSet.GetParams(ref tomoScanStopCriteria);
+            AcqCTSet?.GetParams(ref tomoScanStopCriteria);
 
             return true;
         }
@@ -1234,13 +1237,12 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             AcqEnergySet.SetParams(detectorImageParam);
             AcqTableHeightSet.SetParams(locationScanParam);
             AcqDetectorSet.SetParams(detectorImageParam);
-            // The gated stop model must exist here; it is created only by SetVisibility for gated
-            // scan types.
-            StopConditionTGModel.SetParams(locationScanParam, detectorImageParam, tomoScanStopCriteria);
+            // The gated stop model exists only for the scan types SetVisibility creates it for.
+            StopConditionTGModel?.SetParams(locationScanParam, detectorImageParam, tomoScanStopCriteria);
 
             DetectorModeChanged(AcqPositionModel.DetectorMode);
             CalcPerDetectorAngle();
-            AcqCTSet.SetParams(tomoScanStopCriteria);
+            AcqCTSet?.SetParams(tomoScanStopCriteria);
             return true;
         }
 

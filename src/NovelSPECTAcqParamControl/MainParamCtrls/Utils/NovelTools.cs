@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Xml.Serialization;
 using NovelSPECTAcqDefine;
 using NovelSPECTAcqParamControl.MainParamCtrls.Models;
@@ -11,9 +12,10 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
 
         public static void CreateXml(string path,object obj)
         {
-            // Writing is delegated to xml_serializer_manager with the given path.
-            xml_serializer_manager xmlManager = new xml_serializer_manager();
-            xmlManager.serialize_to_xml(path, obj);
+            using (StreamWriter writer = new StreamWriter(path))
+            {
+                new XmlSerializer(obj.GetType()).Serialize(writer, obj);
+            }
         }
         // Xml
         public static object ReadXml(string path,Type type)
@@ -21,8 +23,10 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
 
            
             // Returns object; the caller casts it to the type it passed in.
-            xml_serializer_manager xmlManager = new xml_serializer_manager();  
-            return  xmlManager.deserialize_from_xml(path, type);
+            using (StreamReader reader = new StreamReader(path))
+            {
+                return new XmlSerializer(type).Deserialize(reader);
+            }
           
         }
 

@@ -7,8 +7,7 @@ namespace NovelGeneralFactoryNS
         /// </summary>
         public NovelGeneralCreatorNS.INovelGeneralCreator CreateGFCreator()
         {
-            NovelSPECTScanTOMOAcqActivity.GFCreator.NovelGFCreator creator = new NovelSPECTScanTOMOAcqActivity.GFCreator.NovelGFCreator();
-            return creator;
+            return new NovelSPECTScanTOMOAcqActivity.GFCreator.NovelGFCreator();
         }
     }
 }

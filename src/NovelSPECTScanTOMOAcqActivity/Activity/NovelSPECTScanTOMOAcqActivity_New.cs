@@ -52,7 +52,7 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
 
         private bool? result;
 
-        private NovelInstance NMPrewInstance;
+        private NovelInstance NMPreScanInstance;
 
         public override NovelScanType ScanActivityType
         {
@@ -231,14 +231,14 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
             {
                 case eImageChangedEventType.EventPositionChanged:
 
-                    NovelSPECTScanImageController ctimageController = imageController as NovelSPECTScanImageController;
-                    if (ctimageController != null)
+                    NovelSPECTScanImageController scanImageController = imageController as NovelSPECTScanImageController;
+                    if (scanImageController != null)
                     {
                         double dX = 0;
                         double dY = 0;
 
-                        ctimageController.GetSPECTScanScopeInBedScale(ref dX, ref dY);
-                        this.CurrentSPECTScanScopeCount = ctimageController.SPECTScanScopeCount;
+                        scanImageController.GetSPECTScanScopeInBedScale(ref dX, ref dY);
+                        this.CurrentSPECTScanScopeCount = scanImageController.SPECTScanScopeCount;
 
                         if (NMLocation == null)
                         {
@@ -261,23 +261,23 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
                         {
                             for (int i = 0; i < ctScanImageController.CTScanScopeCount; i++)
                             {
-                                NovelCTSingleScanActivityParameter ctProtoResult = ctScanImageController.GetCTScanScopeTag(i) as NovelCTSingleScanActivityParameter;
+                                NovelCTSingleScanActivityParameter ctProtocol = ctScanImageController.GetCTScanScopeTag(i) as NovelCTSingleScanActivityParameter;
 
-                                ctScanImageController.GetCTScanScopeInBedScaleByTag(ctProtoResult, ref dX, ref dY);
+                                ctScanImageController.GetCTScanScopeInBedScaleByTag(ctProtocol, ref dX, ref dY);
 
                                 for (int energyIndex = 0; energyIndex < mainScanParamCtrl.AcqMain.StopConditionTGModel.EnergySetDataSource.Count; energyIndex++)
                                 {
                                     if (imageController != _SPECTScanWidget.GetSPECTScanImagePanelAt(energyIndex).GetScoutImageController(0))
                                     {
-                                        _SPECTScanWidget.GetSPECTScanImagePanelAt(energyIndex).GetScoutImageController(0)?.SetCTScanScopeInBedScaleByTag(ctProtoResult, dX, dY);
+                                        _SPECTScanWidget.GetSPECTScanImagePanelAt(energyIndex).GetScoutImageController(0)?.SetCTScanScopeInBedScaleByTag(ctProtocol, dX, dY);
                                     }
                                     if (imageController != _SPECTScanWidget.GetSPECTScanImagePanelAt(energyIndex).GetScoutImageController(1))
                                     {
-                                        _SPECTScanWidget.GetSPECTScanImagePanelAt(energyIndex).GetScoutImageController(1)?.SetCTScanScopeInBedScaleByTag(ctProtoResult, dX, dY);
+                                        _SPECTScanWidget.GetSPECTScanImagePanelAt(energyIndex).GetScoutImageController(1)?.SetCTScanScopeInBedScaleByTag(ctProtocol, dX, dY);
                                     }
                                 }
 
-                                _SPECTScanWidget.CTPage.CTModel.CTProtocolList.UpdateCTScanScopePosition(ctProtoResult, dX, dY);
+                                _SPECTScanWidget.CTPage.CTModel.CTProtocolList.UpdateCTScanScopePosition(ctProtocol, dX, dY);
                                 _SPECTScanWidget.CTPage.CTModel.CTProtocolList.UpdateCTScopePosition();
                             }
                         }
@@ -286,12 +286,12 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
                             //在ct工作流中初始化CT扫描框
                             if (imageController != null)
                             {
-                                NovelCTSingleScanActivityParameter ctProtoResult = _SPECTScanWidget.CTPage.CTModel.CTProtocolList.SelectedProtocol;
+                                NovelCTSingleScanActivityParameter ctProtocol = _SPECTScanWidget.CTPage.CTModel.CTProtocolList.SelectedProtocol;
 
-                                ctScanImageController.GetCTScanScopeInBedScaleByTag(ctProtoResult, ref dX, ref dY);
+                                ctScanImageController.GetCTScanScopeInBedScaleByTag(ctProtocol, ref dX, ref dY);
 
-                                _SPECTScanWidget.GetCTImagePanel().GetScoutImageController()?.SetCTScanScopeInBedScaleByTag(ctProtoResult, dX, dY);                              
-                                _SPECTScanWidget.CTPage.CTModel.CTProtocolList.UpdateCTScanScopePosition(ctProtoResult, dX, dY);
+                                _SPECTScanWidget.GetCTImagePanel().GetScoutImageController()?.SetCTScanScopeInBedScaleByTag(ctProtocol, dX, dY);                              
+                                _SPECTScanWidget.CTPage.CTModel.CTProtocolList.UpdateCTScanScopePosition(ctProtocol, dX, dY);
                             }
                         }
                     }
@@ -566,16 +566,16 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
         /// Order matters: the controls receive the parameters first, and only then are table
         /// positions pushed to both position views from the updated model.
         /// </summary>
-        protected void InitTOMOModule(NovelTomoScanParam SPECTScanParam)
+        protected void InitTOMOModule(NovelTomoScanParam scanParam)
         {
-            mainScanParamCtrl.AcqMain.SetParams(SPECTScanParam.tomoStopCriteria, SPECTScanParam.locationScanParam, SPECTScanParam.detectorImageParam);
+            mainScanParamCtrl.AcqMain.SetParams(scanParam.tomoStopCriteria, scanParam.locationScanParam, scanParam.detectorImageParam);
 
             mainScanParamCtrl.PositionControl.PushTableImageValue(mainScanParamCtrl.AcqMain);
             otherControl.positionSetOther.PushTableImageValue(mainScanParamCtrl.AcqMain);
 
-            advanceSettingControl.SetParams(SPECTScanParam.genenralScanParam);
+            advanceSettingControl.SetParams(scanParam.genenralScanParam);
 
-            mainScanParamCtrl.AcqMain.AcqPositionModel.ScanPart = SPECTScanParam.genenralScanParam.strBodyPart;
+            mainScanParamCtrl.AcqMain.AcqPositionModel.ScanPart = scanParam.genenralScanParam.strBodyPart;
         }
 
         public override void OnStateChanged(INovelActivity activity, eActivityStateType oldState, eActivityStateType newState, object outputData)
@@ -933,9 +933,7 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
                 // Collimator names starting with "H" select kVp type 2; all others use 0.
                 if (strCollName.StartsWith("H")) nKVppType = 2;
 
-                long lDetMode = this._CurrentScanParam.ScanLocationParam.NDetectorMode;
-
-                string strDetMode = GetDetectorMode(lDetMode);
+                string strDetMode = GetDetectorMode(this._CurrentScanParam.ScanLocationParam.NDetectorMode);
 
                 Novel_REG_CalibrationHelper reg_helper = new Novel_REG_CalibrationHelper();
                 var result = reg_helper.Get_REGMatrixParam(nKVppType, strDetMode, strCollName);
@@ -993,8 +991,7 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
             // Zero or negative rotations block locking before any CT handling.
             if (mainScanParamCtrl.AcqMain.StopConditionTGModel.Rotations <= 0)
             {
-                string msg = "旋转圈数必须大于0。";
-                CustomMessageBox.Show("采集参数异常", msg);
+                CustomMessageBox.Show("采集参数异常", "旋转圈数必须大于0。");
                 return;
             }
             //混合模式
@@ -1338,7 +1335,7 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
                 {
                     // With SPECT first, the saved pre-scan image becomes the CT scout background.
                     // It is then released, so it is used only once.
-                    this._SPECTScanWidget.GetCTImagePanel().UpdateScoutImage(this.NMPrewInstance);
+                    this._SPECTScanWidget.GetCTImagePanel().UpdateScoutImage(this.NMPreScanInstance);
 
                     this._SPECTScanWidget.CTPage.CTModel.InitCTScopeOfAll();
                 }
@@ -1351,7 +1348,7 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
                     }
                 }
             }
-            this.NMPrewInstance = null;
+            this.NMPreScanInstance = null;
         }
         #endregion  CT扫描相关
 
@@ -1359,15 +1356,15 @@ namespace NovelSPECTScanTOMOAcqActivity.Activity
         {
             //把Pre-scan图像设置为背景图
             NovelInstance preImage = ((NovelImageControllerNS.NovelImageController)(_SPECTScanWidget.GetSPECTScanImagePanelAt(0).GetScoutImageController(0))).GetDrawingObject() as NovelInstance;
-            if (NMPrewInstance == null) NMPrewInstance = new  NovelInstance(Guid.NewGuid().ToString("N"), (NovelSeries)null);
+            if (NMPreScanInstance == null) NMPreScanInstance = new  NovelInstance(Guid.NewGuid().ToString("N"), (NovelSeries)null);
 
             // The pre-scan pixels are copied as 16-bit data at the live image position with
             // axis-aligned orientation and kept in memory so the later CT background does not
             // depend on the panel.
-            NMPrewInstance.CreateImage<UInt16>(preImage.Width, preImage.Height, 16, 16, 15, true, preImage.GetPixelData<UInt16>(), preImage.PixelSpacing,
+            NMPreScanInstance.CreateImage<UInt16>(preImage.Width, preImage.Height, 16, 16, 15, true, preImage.GetPixelData<UInt16>(), preImage.PixelSpacing,
                 new double[] { _RealTimeImagePositionX, _RealTimeImagePositionY, _RealTimeImagePositionZ }, new double[] { 1, 0, 0, 0, 1, 0 }, 1, 0);
 
-            NMPrewInstance.ImageObjectMemoryMode = NovelImageObject.ImageMemoryMode.AlwaysMemory;
+            NMPreScanInstance.ImageObjectMemoryMode = NovelImageObject.ImageMemoryMode.AlwaysMemory;
 
             TOMOStart();
 

@@ -39,23 +39,18 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
             ImageAndEngCorSetting.Children.Remove(CTSet);
             ImageAndEngCorSetting.Children.Remove(ImageSet);
 
-            var tmpPositionSetting = new NovelUILib.NovelSetScanPanel("位置信息", this.PostionInfo);
-            ScanSetting.Children.Add(tmpPositionSetting);
+            ScanSetting.Children.Add(new NovelUILib.NovelSetScanPanel("位置信息", this.PostionInfo));
 
-            var tmpCTSetting = new NovelUILib.NovelSetScanPanel("复合扫描设置", this.CTSet);
-            ImageAndEngCorSetting.Children.Add(tmpCTSetting);
+            ImageAndEngCorSetting.Children.Add(new NovelUILib.NovelSetScanPanel("复合扫描设置", this.CTSet));
 
-            var tmpImageSetting = new NovelUILib.NovelSetScanPanel("图像设置", this.ImageSet);
-            ImageAndEngCorSetting.Children.Add(tmpImageSetting);
+            ImageAndEngCorSetting.Children.Add(new NovelUILib.NovelSetScanPanel("图像设置", this.ImageSet));
             // ImageAndEngCorSetting goes back without a title panel of its own, holding its two
             // wrapped children, and sits between position and energy.
             ScanSetting.Children.Add(ImageAndEngCorSetting);
 
-            var tmpEnergyCorrectSetting = new NovelUILib.NovelSetScanPanel("能量和校正信息", this.EnergyCorrectSet);
-            ScanSetting.Children.Add(tmpEnergyCorrectSetting);
+            ScanSetting.Children.Add(new NovelUILib.NovelSetScanPanel("能量和校正信息", this.EnergyCorrectSet));
 
-            var tmpStopSetting = new NovelUILib.NovelSetScanPanel("停止条件", this.StopInfo);
-            ScanSetting.Children.Add(tmpStopSetting);
+            ScanSetting.Children.Add(new NovelUILib.NovelSetScanPanel("停止条件", this.StopInfo));
 
 
 
@@ -123,8 +118,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                         // Empty text is ignored. A null paramData throws here and is caught below.
                         if (!string.IsNullOrEmpty(paramData.ToString()))
                         {
-                            var newValue = Convert.ToDouble(paramData);
-                            AcqMain.AcqPositionModel.TableHeight = newValue;
+                            AcqMain.AcqPositionModel.TableHeight = Convert.ToDouble(paramData);
                         }
                         break;
                     case "DetectorMode":
@@ -145,8 +139,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                     case "ScanDirection":
                         if (!string.IsNullOrEmpty(paramData.ToString()))
                         {
-                            var newValue = Convert.ToInt32(paramData);
-                            AcqMain.AcqFOVSet.AcqScanDirection = newValue;
+                            AcqMain.AcqFOVSet.AcqScanDirection = Convert.ToInt32(paramData);
                             // Direction, bed number, overlap and extender changes recompute table
                             // positions. Table height and scan part do not.
                             AcqMain.OnCalcTablePositionCommand();
@@ -155,16 +148,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                     case "BedNumber":
                         if (!string.IsNullOrEmpty(paramData.ToString()))
                         {
-                            var newValue = Convert.ToInt32(paramData);
-                            AcqMain.AcqFOVSet.FovNum = newValue;
+                            AcqMain.AcqFOVSet.FovNum = Convert.ToInt32(paramData);
                             AcqMain.OnCalcTablePositionCommand();
                         }
                         break;
                     case "OverlappingRange":
                         if (!string.IsNullOrEmpty(paramData.ToString()))
                         {
-                            var newValue = Convert.ToInt32(paramData);
-                            AcqMain.AcqFOVSet.FovOverLap = newValue;
+                            AcqMain.AcqFOVSet.FovOverLap = Convert.ToInt32(paramData);
                             AcqMain.OnCalcTablePositionCommand();
                         }
                         break;
@@ -174,16 +165,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                         {
                             // Text must parse as a boolean ("True"/"False", any case); anything
                             // else throws and is logged.
-                            var newValue = Convert.ToBoolean(paramData);
-                            AcqMain.AcqPositionModel.IsScanOnExtenderEnable = newValue;
+                            AcqMain.AcqPositionModel.IsScanOnExtenderEnable = Convert.ToBoolean(paramData);
                             AcqMain.OnCalcTablePositionCommand();
                         }
                         break;
                     case "ScanPart":
                          if (!string.IsNullOrEmpty(paramData.ToString()))
                         {
-                            var newValue = Convert.ToString(paramData);
-                            AcqMain.AcqPositionModel.ScanPart = newValue;
+                            AcqMain.AcqPositionModel.ScanPart = Convert.ToString(paramData);
                         }
                         break;
                 }
@@ -198,10 +187,10 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
         /// The position view and the view model both keep the widget so they can switch position
         /// pages.
         /// </summary>
-        public void SetNovelSPECTScanWidget(NovelSPECTScanWidget _SPECTScanWidget)
+        public void SetNovelSPECTScanWidget(NovelSPECTScanWidget scanWidget)
         {
-            PositionControl.SetNovelSPECTScanWidget(_SPECTScanWidget);
-            AcqMain.SetNovelSPECTScanWidget(_SPECTScanWidget);
+            PositionControl.SetNovelSPECTScanWidget(scanWidget);
+            AcqMain.SetNovelSPECTScanWidget(scanWidget);
         }
 
         /// <summary>

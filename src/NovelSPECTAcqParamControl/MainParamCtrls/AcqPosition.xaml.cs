@@ -84,7 +84,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls
                 this.SideViewControl.ScanStartPosition = Convert.ToDouble(acqMain.AcqPositionModel.StartTablePosition) * 10;
                 this.SideViewControl.ScanPositionCount = acqMain.AcqFOVSet.FovNum;//计算的体位数
                 // Table-in scanning is used only when the direction equals 0.
-                this.SideViewControl.ScanByTableIn = acqMain.AcqFOVSet.AcqScanDirection.Equals(0);
+                this.SideViewControl.ScanByTableIn = acqMain.AcqFOVSet.AcqScanDirection == (int)NovelSPECTAcqDefine.NovelScanLocationParam.ScanDirection.TableIn;
             }
         }
 

@@ -13,9 +13,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         #region 属性
 
         /// <summary>
-        /// 采集停止条件
+        /// CT设置
         /// </summary>
-        public Models.AcqCTSetModel AcqStopCondition
+        public Models.AcqCTSetModel AcqCTSet
         {
             // Starts null and raises no change notification when set, so assign it before the view
             // binds.

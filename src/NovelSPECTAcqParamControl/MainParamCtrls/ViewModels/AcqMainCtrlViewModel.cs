@@ -515,15 +515,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         }
 
         /// <summary>
-        /// detectorModel must unbox to GantryDetectorMode; a boxed int works for this. H with both
+        /// detectorMode must unbox to GantryDetectorMode; a boxed int works for this. H with both
         /// detectors offers 360 and 180, H with one detector offers only 360, and L offers 90 and
         /// 180. The angle lists are then rebuilt in this order: total angle, per-detector angle,
         /// frame angles. Without a gated stop model only the mode is kept.
         /// </summary>
-        public void DetectorModeChanged(object detectorModel)
+        public void DetectorModeChanged(object detectorMode)
         {
-            NovelScanLocationParam.GantryDetectorMode eMode = (NovelScanLocationParam.GantryDetectorMode)detectorModel;
-            CurrentDetectorMode = eMode;
+            CurrentDetectorMode = (NovelScanLocationParam.GantryDetectorMode)detectorMode;
             if (StopConditionTGModel == null)
             {
                 return;
@@ -577,7 +576,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             double iAcqStartAngle = AcqPositionModel.AcqStartAngle;
             if (CurrentDetectorMode == NovelScanLocationParam.GantryDetectorMode.H)
             {
-                if (StopConditionTGModel.AcqRotationOrientationType == 0)
+                if (StopConditionTGModel.AcqRotationOrientationType == (int)NovelScanLocationParam.RotationDirectionType.Clockwise)
                 {
                     switch (StopConditionTGModel.AcqTotalAngles)
                     {
@@ -610,7 +609,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                             break;
                     }
                 }
-                else if (StopConditionTGModel.AcqRotationOrientationType == 1)
+                else if (StopConditionTGModel.AcqRotationOrientationType == (int)NovelScanLocationParam.RotationDirectionType.CounterClockwise)
                 {
                     switch (StopConditionTGModel.AcqTotalAngles)
                     {
@@ -646,7 +645,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             }
             else if (CurrentDetectorMode == NovelScanLocationParam.GantryDetectorMode.L)
             {
-                if (StopConditionTGModel.AcqRotationOrientationType == 0)
+                if (StopConditionTGModel.AcqRotationOrientationType == (int)NovelScanLocationParam.RotationDirectionType.Clockwise)
                 {
                     switch (StopConditionTGModel.AcqTotalAngles)
                     {
@@ -684,7 +683,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                             break;
                     }
                 }
-                else if (StopConditionTGModel.AcqRotationOrientationType == 1)
+                else if (StopConditionTGModel.AcqRotationOrientationType == (int)NovelScanLocationParam.RotationDirectionType.CounterClockwise)
                 {
                     switch (StopConditionTGModel.AcqTotalAngles)
                     {
@@ -864,7 +863,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             // The start angle is read before the list changes so that it can be restored
             // afterwards.
             double iAcqStartAngle = AcqPositionModel.AcqStartAngle;
-            if (StopConditionTGModel.AcqRotationOrientationType == 0)
+            if (StopConditionTGModel.AcqRotationOrientationType == (int)NovelScanLocationParam.RotationDirectionType.Clockwise)
             {
                 if (CurrentDetectorMode == NovelScanLocationParam.GantryDetectorMode.H)
                 {
@@ -899,7 +898,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                     };
                 }
             }
-            else if (StopConditionTGModel.AcqRotationOrientationType == 1)
+            else if (StopConditionTGModel.AcqRotationOrientationType == (int)NovelScanLocationParam.RotationDirectionType.CounterClockwise)
             {
                 if (CurrentDetectorMode == NovelScanLocationParam.GantryDetectorMode.H)
                 {
@@ -951,9 +950,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         /// Handlers are added with +=, so every registered action runs. Registering the same action
         /// twice makes it run twice.
         /// </summary>
-        public void OnPositionAction(Action positionInfo)
+        public void OnPositionAction(Action handler)
         {
-            PositionAction += positionInfo;
+            PositionAction += handler;
         }
 
         private Action PositionAction;
@@ -979,8 +978,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             if (!string.IsNullOrEmpty(StopConditionTGModel.AcqDateUnit))
             {
                 //验证数据
-                string timeAnglePoint = StopConditionTGModel.VerificationInput(StopConditionTGModel.AcqDateUnit, StopConditionTGModel.TimePerAngle, out double corrTime);
-                StopConditionTGModel.TimePerAngle = (int)Convert.ToInt64(timeAnglePoint);
+                string verifiedTimePerAngle = StopConditionTGModel.VerificationInput(StopConditionTGModel.AcqDateUnit, StopConditionTGModel.TimePerAngle, out _);
+                StopConditionTGModel.TimePerAngle = (int)Convert.ToInt64(verifiedTimePerAngle);
             }
         }
 
@@ -1020,7 +1019,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             {
                 // Direction 0 moves the bed forward from the start. With start 20 and the 110
                 // covered above, the end is 130. Any other direction gives 20 - 110 = -90.
-                if (AcqFOVSet.AcqScanDirection.Equals(0))
+                if (AcqFOVSet.AcqScanDirection == (int)NovelScanLocationParam.ScanDirection.TableIn)
                 {
                     acqPosition.EndTablePosition = (Convert.ToDouble(acqPosition.StartTablePosition) + (Convert.ToDouble(AcqFOVSet.FovNum) * acqPosition.DetectorWith - (Convert.ToDouble(AcqFOVSet.FovNum) - 1) * AcqFOVSet.FovOverLap)).ToString();
                 }
@@ -1033,7 +1032,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
             {
                 // A single FOV covers exactly one detector width, forward or backward by the scan
                 // direction as above.
-                acqPosition.EndTablePosition = (Convert.ToDouble(acqPosition.StartTablePosition) + (AcqFOVSet.AcqScanDirection.Equals(0) ? 1 : -1) * acqPosition.DetectorWith).ToString();
+                acqPosition.EndTablePosition = (Convert.ToDouble(acqPosition.StartTablePosition) + (AcqFOVSet.AcqScanDirection == (int)NovelScanLocationParam.ScanDirection.TableIn ? 1 : -1) * acqPosition.DetectorWith).ToString();
             }
             // The total range is the same covered length as above, made non-negative. With the
             // example numbers it is 110.
@@ -1064,19 +1063,19 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
                 // one detector width.
                 minPosition = -(AcqPositionModel.SPECTBedMoveOffset + AcqPositionModel.DetectorWith);
             }
-            double listFOV = Convert.ToDouble(AcqFOVSet.FovNum) * AcqPositionModel.DetectorWith - (Convert.ToDouble(AcqFOVSet.FovNum) - 1) * AcqFOVSet.FovOverLap;
-            // For direction 0 the scan runs forward, so the start must leave room for listFOV
-            // below the maximum. For example, with listFOV 110 the start lies in [min, 90].
-            if (AcqFOVSet.AcqScanDirection == 0)
+            double coveredLength = Convert.ToDouble(AcqFOVSet.FovNum) * AcqPositionModel.DetectorWith - (Convert.ToDouble(AcqFOVSet.FovNum) - 1) * AcqFOVSet.FovOverLap;
+            // For direction 0 the scan runs forward, so the start must leave room for coveredLength
+            // below the maximum. For example, with coveredLength 110 the start lies in [min, 90].
+            if (AcqFOVSet.AcqScanDirection == (int)NovelScanLocationParam.ScanDirection.TableIn)
             {
                 iStartPostion = Math.Max(iStartPostion, minPosition);
-                iStartPostion = Math.Min(iStartPostion, maxPosition - listFOV);
+                iStartPostion = Math.Min(iStartPostion, maxPosition - coveredLength);
             }
             else
             {
                 // For any other direction the scan runs backward, so the start must be at least
-                // listFOV above the minimum. For example, with min 0 the start lies in [110, 200].
-                iStartPostion = Math.Max(iStartPostion, (minPosition + listFOV));
+                // coveredLength above the minimum. For example, with min 0 the start lies in [110, 200].
+                iStartPostion = Math.Max(iStartPostion, (minPosition + coveredLength));
                 iStartPostion = Math.Min(iStartPostion, maxPosition);
             }
             AcqPositionModel.StartTablePosition = iStartPostion.ToString();
@@ -1094,9 +1093,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.ViewModels
         }
 
         //解决探头位置与床位置发生关系问题
-        public void SetNovelSPECTScanWidget(NovelSPECTScanWidget sPECTScanWidget)
+        public void SetNovelSPECTScanWidget(NovelSPECTScanWidget scanWidget)
         {
-            AcqCTSet.SetNovelSPECTScanWidget(sPECTScanWidget);
+            AcqCTSet.SetNovelSPECTScanWidget(scanWidget);
         }
 
         #region Commands

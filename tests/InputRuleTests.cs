@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using NovelSPECTAcqDefine;
 using NovelSPECTAcqParamControl.MainParamCtrls.Models;
+using NovelSPECTAcqParamControl.MainParamCtrls.Utils;
 using NovelSPECTAcqParamControl.MainParamCtrls.Utils.NovelRules;
 using Xunit;
 
@@ -57,11 +58,11 @@ public class InputRuleTests
         Assert.Equal("5", model.StopTime);
         model.StopDateUnit = "2";                                       // 5 ms is too short
         Assert.Null(model.StopTime);
-        Assert.Equal(1, model.NumberType);
+        Assert.Equal((int)NumberType.Num, model.NumberType);
 
         model.StopDateUnit = "3";
         model.StopTime = "0.25";
-        Assert.Equal(2, model.NumberType);
+        Assert.Equal((int)NumberType.Decimal, model.NumberType);
         Assert.Equal("0.2", model.StopTime);
 
         model.StopDateUnit = "0";                                       // 0.2 is no whole number of seconds

@@ -24,7 +24,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         private double fieldOfViewDimensions = Convert.ToDouble(NovelMedicalPlatformConfig.Instance().GetAttributeValue(@"SystemConfig\ScanConfig\FieldOfViewDimensions", "Height")) / 10;
         private string patientPositionType;
         private ObservableCollection<NovelSPECTAcqConfigItem> patientOrientationsDataSource { get; set; } = new ObservableCollection<NovelSPECTAcqConfigItem>();
-        private ObservableCollection<NovelSPECTAcqConfigItem> positionType;
+        private ObservableCollection<NovelSPECTAcqConfigItem> patientOrientations;
         private ObservableCollection<NovelSPECTAcqConfigItem> patientPositionsDataSource;
         private string patientOrientationType;
         private int detectorMode;
@@ -76,12 +76,12 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         {
             get
             {
-                return positionType;
+                return patientOrientations;
             }
 
             set
             {
-                positionType = value;
+                patientOrientations = value;
                 OnPropertyChanged("PatientOrientationsDataSource");
             }
         }
@@ -472,34 +472,34 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// struct passed by ref. The table and range fields are not written here. It always returns
         /// true.
         /// </summary>
-        public bool GetParams(ref NovelScanLocationParam StaticScanStopCriteria)
+        public bool GetParams(ref NovelScanLocationParam scanLocationParam)
         {
-            StaticScanStopCriteria.dStartingAngle = AcqStartAngle;
+            scanLocationParam.dStartingAngle = AcqStartAngle;
             // Null or unmatched codes leave the existing enum value in the struct unchanged.
             if (PatientOrientationType != null)
             {
                 switch (Convert.ToInt32(PatientOrientationType))
                 {
                     case 0:
-                        StaticScanStopCriteria.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.HeadFirst;
+                        scanLocationParam.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.HeadFirst;
                         break;
                     case 1:
-                        StaticScanStopCriteria.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.Supine;
+                        scanLocationParam.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.Supine;
                         break;
                     case 2:
-                        StaticScanStopCriteria.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.Prone;
+                        scanLocationParam.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.Prone;
                         break;
                     case 3:
-                        StaticScanStopCriteria.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.Decubitus;
+                        scanLocationParam.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.Decubitus;
                         break;
                     case 4:
-                        StaticScanStopCriteria.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.RightLateral;
+                        scanLocationParam.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.RightLateral;
                         break;
                     case 5:
-                        StaticScanStopCriteria.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.LeftLateral;
+                        scanLocationParam.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.LeftLateral;
                         break;
                     case 6:
-                        StaticScanStopCriteria.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.Left_Anterior_Oblique;
+                        scanLocationParam.ePatientOrienType = NovelScanLocationParam.NovelPatientOrientationType.Left_Anterior_Oblique;
                         break;
                 }
             }
@@ -508,33 +508,33 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 switch (Convert.ToInt32(PatientPositionType))
                 {
                     case 0:
-                        StaticScanStopCriteria.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.FeetFirst;
+                        scanLocationParam.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.FeetFirst;
                         break;
                     case 1:
-                        StaticScanStopCriteria.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Erect;
+                        scanLocationParam.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Erect;
                         break;
                     case 2:
-                        StaticScanStopCriteria.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Semi_Erect;
+                        scanLocationParam.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Semi_Erect;
                         break;
                     case 3:
-                        StaticScanStopCriteria.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Semi_Recumbent;
+                        scanLocationParam.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Semi_Recumbent;
                         break;
                     case 4:
-                        StaticScanStopCriteria.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Recumbent;
+                        scanLocationParam.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Recumbent;
                         break;
                     case 5:
-                        StaticScanStopCriteria.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Hyper;
+                        scanLocationParam.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Hyper;
                         break;
                     case 6:
-                        StaticScanStopCriteria.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Prone;
+                        scanLocationParam.ePatientPosType = NovelScanLocationParam.NovelPatientPositionType.Prone;
                         break;
                 }
             }
-            StaticScanStopCriteria.eDetectorMode = (NovelScanLocationParam.GantryDetectorMode)DetectorMode;
+            scanLocationParam.eDetectorMode = (NovelScanLocationParam.GantryDetectorMode)DetectorMode;
             // Contour tracing is sent only while its control is visible. A hidden control sends
             // false, whatever IsContourTracing holds.
-            StaticScanStopCriteria.bBodyContour = ContourTracingVisibility == Visibility.Visible ? IsContourTracing : false;
-            StaticScanStopCriteria.bScanOnExtender = IsScanOnExtenderEnable;
+            scanLocationParam.bBodyContour = ContourTracingVisibility == Visibility.Visible ? IsContourTracing : false;
+            scanLocationParam.bScanOnExtender = IsScanOnExtenderEnable;
             return true;
         }
 
@@ -543,15 +543,15 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// notifications and rebuild the orientation list as values arrive, so assignment order
         /// matters.
         /// </summary>
-        public bool SetParams(NovelSPECTAcqDefine.NovelTomoScanStopCriteria StaticScanStopCriteria, NovelSPECTAcqDefine.NovelScanLocationParam scanLocationParam)
+        public bool SetParams(NovelSPECTAcqDefine.NovelTomoScanStopCriteria tomoScanStopCriteria, NovelSPECTAcqDefine.NovelScanLocationParam scanLocationParam)
         {
             TablePosition = scanLocationParam.nTableTraverse;
-            ScanDirection = Convert.ToInt32(StaticScanStopCriteria.strScanDirection);
-            BedNumber = StaticScanStopCriteria.nNumberOfFOV_WB;
-            OverlappingRange = StaticScanStopCriteria.nOverlapPixels4FOVs;
-            StartTablePosition = StaticScanStopCriteria.nStartScanPos.ToString() == "0" ? "0" : StaticScanStopCriteria.nStartScanPos.ToString();
+            ScanDirection = Convert.ToInt32(tomoScanStopCriteria.strScanDirection);
+            BedNumber = tomoScanStopCriteria.nNumberOfFOV_WB;
+            OverlappingRange = tomoScanStopCriteria.nOverlapPixels4FOVs;
+            StartTablePosition = tomoScanStopCriteria.nStartScanPos.ToString() == "0" ? "0" : tomoScanStopCriteria.nStartScanPos.ToString();
             // A stop position of 0 is shown as "40". A start of 0 stays "0".
-            EndTablePosition = StaticScanStopCriteria.nStopScanPos.ToString() == "0" ? "40" : StaticScanStopCriteria.nStopScanPos.ToString();
+            EndTablePosition = tomoScanStopCriteria.nStopScanPos.ToString() == "0" ? "40" : tomoScanStopCriteria.nStopScanPos.ToString();
             // DetectorMode is set before the position and orientation switches, so the orientation
             // list built by those setters uses the incoming mode.
             DetectorMode = (int)scanLocationParam.eDetectorMode;
@@ -653,14 +653,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// Static, so it is read once per process from config and divided by 10. It is shared by
         /// all instances.
         /// </summary>
-        public static double SPECTBedMoveOffset = Convert.ToDouble(NovelMedicalPlatformConfig.Instance().GetConfigValueDouble(@"SystemConfig\ScanConfig\SPECTBedMoveOffset")) / 10;
+        public static double SPECTBedMoveOffset = NovelMedicalPlatformConfig.Instance().GetConfigValueDouble(@"SystemConfig\ScanConfig\SPECTBedMoveOffset") / 10;
 
         /// <summary>
         /// Only one callback is kept. A second registration replaces the first.
         /// </summary>
         public void OnScanExtenderChanged(Action action)
         {
-            ScanOnExtender = action;
+            scanOnExtenderChangedAction = action;
         }
 
         /// <summary>
@@ -680,12 +680,12 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 ScanPositionMin = 0;
                 ScanPositionMax = 200;
             }
-            ScanOnExtender?.Invoke();
+            scanOnExtenderChangedAction?.Invoke();
         }
 
         private Visibility contourTracingVisibility;
         private Visibility scanlocationVisibility;
-        private Action ScanOnExtender;
+        private Action scanOnExtenderChangedAction;
         private double r1 = 0;
         private double x1 = 0;
         private double x2 = 0;

@@ -118,10 +118,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
 
             set
             {
-                double vl = 0;
                 // The value is checked against the current unit first, then cut to one decimal
                 // place. An out-of-range value becomes null.
-                stopTime = GetNumValue(VerificationInput(StopDateUnit, value, out vl), 1);
+                stopTime = GetNumValue(VerificationInput(StopDateUnit, value, out _), 1);
                 OnPropertyChanged("StopTime");
             }
         }
@@ -138,17 +137,16 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 stopDateUnit = value;
                 if (value == "3")
                 {
-                    NumberType = 2;
+                    NumberType = (int)Utils.NumberType.Decimal;
                 }
                 else
                 {
-                    NumberType = 1;
+                    NumberType = (int)Utils.NumberType.Num;
                 }
                 OnPropertyChanged("StopDateUnit");
-                double vl = 0;
                 // The stored time is checked again against the new unit. A value valid before can
                 // become null. Example: 5 in unit "2" is below 500 and is cleared.
-                StopTime = VerificationInput(StopDateUnit, stopTime, out vl);
+                StopTime = VerificationInput(StopDateUnit, stopTime, out _);
             }
         }
         [NumberRule(0, 1E+8, "")]
@@ -238,14 +236,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             return result;
         }
         /// <summary>
-        /// Checks val against unit "0"..."3" and converts it to milliseconds in vl. Every unit
+        /// Checks val against unit "0"..."3" and converts it to milliseconds in timeInMs. Every unit
         /// allows up to 8.64e+7 ms (24 h). The lower limits are 1000, 60000, 500 and 360000 ms. The
         /// result is also written to stopTime. A null, empty, non-numeric, out-of-range or
-        /// unknown-unit value returns null, and vl is then 1 for null or empty input.
+        /// unknown-unit value returns null, and timeInMs is then 1 for null or empty input.
         /// </summary>
-        public string VerificationInput(string stopDateUnit, string val, out double vl)
+        public string VerificationInput(string stopDateUnit, string val, out double timeInMs)
         {
-            double temp = 1;
+            double ms = 1;
             string newVal = null;
             if (!string.IsNullOrEmpty(val))
             {
@@ -254,28 +252,28 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                     case "0":
                         // Units "0" to "2" take whole numbers only: input like "1.5" or text is
                         // rejected (0 ms). The product is taken in double, so it cannot wrap.
-                        temp = int.TryParse(val, out int seconds) ? seconds * 1000.0 : 0;
-                        newVal = (1000 <= temp && temp <= 8.64e+7) ? val : null;
+                        ms = int.TryParse(val, out int seconds) ? seconds * 1000.0 : 0;
+                        newVal = (1000 <= ms && ms <= 8.64e+7) ? val : null;
                         break;
                     case "1":
-                        temp = int.TryParse(val, out int minutes) ? minutes * 60 * 1000.0 : 0;
-                        newVal = (60000 <= temp && temp <= 8.64e+7) ? val : null;
+                        ms = int.TryParse(val, out int minutes) ? minutes * 60 * 1000.0 : 0;
+                        newVal = (60000 <= ms && ms <= 8.64e+7) ? val : null;
                         break;
                     case "2":
-                        temp = int.TryParse(val, out int milliseconds) ? milliseconds : 0;
-                        newVal = (500 <= temp && temp <= 8.64e+7) ? val : null;
+                        ms = int.TryParse(val, out int milliseconds) ? milliseconds : 0;
+                        newVal = (500 <= ms && ms <= 8.64e+7) ? val : null;
                         break;
                     case "3":
                         // Hours: 0.1 h = 360000 ms is the lowest value accepted.
-                        temp = double.TryParse(val, out double hours) ? hours * 60 * 60 * 1000 : 0;
-                        newVal = (360000 <= temp && temp <= 8.64e+7) ? this.stopTime = val : null;
+                        ms = double.TryParse(val, out double hours) ? hours * 60 * 60 * 1000 : 0;
+                        newVal = (360000 <= ms && ms <= 8.64e+7) ? this.stopTime = val : null;
                         break;
                     default:
                         break;
                 }
             }
             stopTime = newVal;
-            vl = temp;
+            timeInMs = ms;
             return newVal;
         }
 

@@ -150,8 +150,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 foreach (var item in stopConditionTDModels)
                 {
                     NovelDynamicScanStopCriteria.PlanarDynamicPhaseParam newPlanarDynamicPhase = new NovelDynamicScanStopCriteria.PlanarDynamicPhaseParam();
-                    newPlanarDynamicPhase.nPhaseID = Convert.ToInt32(item.PositionNum);
-                    newPlanarDynamicPhase.nFrameWithinPhase = Convert.ToInt32(item.TotalFrame);
+                    newPlanarDynamicPhase.nPhaseID = item.PositionNum;
+                    newPlanarDynamicPhase.nFrameWithinPhase = item.TotalFrame;
                     // Seconds to milliseconds. Example: 1.5 s gives 1500. Convert.ToInt32 rounds
                     // fractional milliseconds to even and throws OverflowException above
                     // Int32.MaxValue.
@@ -176,16 +176,16 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             {
                 foreach (var item in dynamicScanStopCriteria.vecPlanarDynamicPhase)
                 {
-                    AcqStopConditionTDModel temp = new AcqStopConditionTDModel();
-                    temp.PositionNum = item.nPhaseID;
-                    temp.TotalFrame = item.nFrameWithinPhase;
+                    AcqStopConditionTDModel phase = new AcqStopConditionTDModel();
+                    phase.PositionNum = item.nPhaseID;
+                    phase.TotalFrame = item.nFrameWithinPhase;
                     // Milliseconds back to seconds with decimal division, so 1500 gives exactly
                     // 1.5.
-                    temp.LengthPerFrame = item.nEachFrameTime/ 1000M;
-                    temp.DelayOfFrame = item.nDelayBetween2Frames/ 1000M;
-                    temp.DelayOfStart = item.nDelayBeforePhase/ 1000M;
-                    temp.TotalTimesOfPosition = item.nTotalPhaseTime/ 1000M;
-                    stopConditionTDModels.Add(temp);
+                    phase.LengthPerFrame = item.nEachFrameTime/ 1000M;
+                    phase.DelayOfFrame = item.nDelayBetween2Frames/ 1000M;
+                    phase.DelayOfStart = item.nDelayBeforePhase/ 1000M;
+                    phase.TotalTimesOfPosition = item.nTotalPhaseTime/ 1000M;
+                    stopConditionTDModels.Add(phase);
                 }
             }
             return true;

@@ -147,9 +147,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                 // Changing the unit runs the current TimePerAngle back through VerificationInput.
                 // If the value is out of range for the new unit, Convert.ToInt32 on the null
                 // result gives 0. For example, 5 stays 5 under seconds but becomes 0 under hours.
-                double multipleTime;
-                string ss = this.VerificationInput(this.AcqDateUnit, this.TimePerAngle, out multipleTime);
-                this.TimePerAngle = Convert.ToInt32(ss);
+                this.TimePerAngle = Convert.ToInt32(this.VerificationInput(this.AcqDateUnit, this.TimePerAngle, out _));
 
             }
         }
@@ -508,14 +506,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
 
         /// <summary>
         /// Checks a per-angle value against its unit and returns the value as text, or null when it
-        /// is out of range. vl returns the value in milliseconds. Unit codes are "0" seconds, "1"
+        /// is out of range. timeInMs returns the value in milliseconds. Unit codes are "0" seconds, "1"
         /// minutes, "2" with no scaling or range check, and "3" hours. An unknown unit returns null
-        /// with vl set to 1.
+        /// with timeInMs set to 1.
         /// </summary>
-        public string VerificationInput(string stopDateUnit, int value ,out double vl)
+        public string VerificationInput(string stopDateUnit, int value ,out double timeInMs)
         {
-            double multipleTime = 1;
-            string ss = null;
+            double ms = 1;
+            string acceptedText = null;
 
             string strTimePerAngle = value.ToString();
             if (!string.IsNullOrEmpty(strTimePerAngle))
@@ -525,50 +523,50 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
                     case "0"://秒
                         // Seconds are allowed from 1 s to 24 h. For example, 30 gives 30000 ms and
                         // is accepted, and 0 is rejected.
-                        multipleTime = Convert.ToInt32(strTimePerAngle) * 1000.0;
-                        if (multipleTime >= 1000 && multipleTime <= 86400000) 
+                        ms = Convert.ToInt32(strTimePerAngle) * 1000.0;
+                        if (ms >= 1000 && ms <= 86400000) 
                         {
-                            ss = strTimePerAngle;
+                            acceptedText = strTimePerAngle;
                         }
                         else
                         {
-                            ss = null;
+                            acceptedText = null;
                         }
                         break;
                     case "1"://分钟
                         // Minutes are allowed from 1 min to 24 h, that is 1 to 1440. The product
                         // is done in double, so a large value cannot wrap into the range.
-                        multipleTime = Convert.ToInt32(strTimePerAngle) * 60 * 1000.0;
-                        if (multipleTime >= 60 * 1000 && multipleTime <= 86400000) 
+                        ms = Convert.ToInt32(strTimePerAngle) * 60 * 1000.0;
+                        if (ms >= 60 * 1000 && ms <= 86400000) 
                         {
-                            ss = strTimePerAngle;
+                            acceptedText = strTimePerAngle;
                         }
                         else
                         {
-                            ss = null;
+                            acceptedText = null;
                         }
                         break;
                     case "2":
-                        multipleTime = Convert.ToInt32(strTimePerAngle);
-                        ss = strTimePerAngle;
+                        ms = Convert.ToInt32(strTimePerAngle);
+                        acceptedText = strTimePerAngle;
                         break;
                     case "3"://小时
                         // Hours are checked against a lower bound of 360000 ms and the 24 h upper
                         // bound. With whole-number input, only 1 to 24 pass.
-                        multipleTime = Convert.ToDouble(strTimePerAngle) * 60 * 60 * 1000;
-                        if (multipleTime >= 360000 && multipleTime <= 60 * 60 * 1000 * 24)
+                        ms = Convert.ToDouble(strTimePerAngle) * 60 * 60 * 1000;
+                        if (ms >= 360000 && ms <= 60 * 60 * 1000 * 24)
                         {
-                            ss = strTimePerAngle;
+                            acceptedText = strTimePerAngle;
                         }
                         else
                         {
-                            ss = null;
+                            acceptedText = null;
                         }
                         break;
                 }
             }
-            vl = multipleTime;
-            return ss;
+            timeInMs = ms;
+            return acceptedText;
         }
 
         /// <summary>
@@ -584,7 +582,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
 
             // Keeps the user's preset choice before the energy-set refresh below. The refresh resets
             // EnergcyPresets to the first set; the check after it restores the choice.
-            var energcyPresetsTemp = this.EnergcyPresets;
+            var savedEnergyPreset = this.EnergcyPresets;
             tomoScanStopCriteria.dImagineArc = this.AcqTotalAngles;
             locationParam.eRotationDir = (NovelScanLocationParam.RotationDirectionType)this.AcqRotationOrientationType;
             tomoScanStopCriteria.dStepAngle = this.AcqFrameAngle;
@@ -596,17 +594,17 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             tomoScanStopCriteria.nNumberOfAngles = Convert.ToInt32(this.AcqTotalAngles / this.AcqFrameAngle);
             if (detectorImageParam != null && !string.IsNullOrEmpty(detectorImageParam.strEnergySession))
             {
-                var temp = NovelSPECTAcqConfig.Instance.GetEnergySession(detectorImageParam.strEnergySession);
-                if (temp != null)
+                var energySession = NovelSPECTAcqConfig.Instance.GetEnergySession(detectorImageParam.strEnergySession);
+                if (energySession != null)
                 {
                     // The refresh is sent through the dispatcher of the calling (UI) thread and runs
                     // before the preset check below, which then uses the session's energy sets.
-                    new DispatcherSynchronizationContext().Send(pl =>
+                    new DispatcherSynchronizationContext().Send(state =>
                     {
                         this.energySets.Clear();
-                        foreach (var s in temp.vecEnergySets)
+                        foreach (var energySet in energySession.vecEnergySets)
                         {
-                            this.energySets.Add(s);
+                            this.energySets.Add(energySet);
                         }
                         this.EnergySetDataSource = this.energySets;
 
@@ -620,11 +618,11 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
             }
             // The saved preset is written only when it exists in the current energy-set list.
             // Otherwise strReachOnEnergySet keeps its earlier value.
-            if ((this.EnergySetDataSource != null) && !string.IsNullOrEmpty(energcyPresetsTemp))
+            if ((this.EnergySetDataSource != null) && !string.IsNullOrEmpty(savedEnergyPreset))
             {
-                if (!string.IsNullOrEmpty(this.EnergySetDataSource.Where(e => e.strEnergySetName == energcyPresetsTemp).FirstOrDefault()?.strEnergySetName))
+                if (!string.IsNullOrEmpty(this.EnergySetDataSource.Where(e => e.strEnergySetName == savedEnergyPreset).FirstOrDefault()?.strEnergySetName))
                 {
-                    tomoScanStopCriteria.strReachOnEnergySet = this.EnergcyPresets = energcyPresetsTemp;
+                    tomoScanStopCriteria.strReachOnEnergySet = this.EnergcyPresets = savedEnergyPreset;
                 }
             }
             if (this.StopMode == TOMOStopMode.IsStep)
@@ -688,14 +686,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
 
                 if (detectorImageParam != null && !string.IsNullOrEmpty(detectorImageParam.strEnergySession))
                 {
-                    var tmp = NovelSPECTAcqConfig.Instance.GetEnergySession(detectorImageParam.strEnergySession);
+                    var energySession = NovelSPECTAcqConfig.Instance.GetEnergySession(detectorImageParam.strEnergySession);
                     this.energySets.Clear();
 
-                    if (tmp!=null)
+                    if (energySession!=null)
                     {
-                        foreach (var s in tmp.vecEnergySets)
+                        foreach (var energySet in energySession.vecEnergySets)
                         {
-                            this.energySets.Add(s);
+                            this.energySets.Add(energySet);
                         }
                     }
                     this.EnergySetDataSource = this.energySets;
@@ -742,8 +740,8 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
         /// </summary>
         public void UpdateDetectorDataSource(int detectorValue)
         {
-            ObservableCollection<NovelValue> tempSource = new ObservableCollection<NovelValue>();
-            tempSource.Clear();
+            ObservableCollection<NovelValue> newDetectorDataSource = new ObservableCollection<NovelValue>();
+            newDetectorDataSource.Clear();
             if (detectorValue < 0)
             {
                 // Cleared only for a moment. The assignment after the loop replaces it with the
@@ -762,22 +760,22 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Models
 
             foreach (var item in values)
             {
-                tempSource.Add(item);
+                newDetectorDataSource.Add(item);
             }
 
-            this.DetectorDataSource = tempSource;
+            this.DetectorDataSource = newDetectorDataSource;
             if (detectorValue >= 0)
             {
                 // With a single match, that entry is chosen. Otherwise detectorValue is used as an
                 // index into the full list, so for values of 2 and above it must be less than the
                 // number of detectors, or ArgumentOutOfRangeException is thrown.
-                if (tempSource.Count == 1)
+                if (newDetectorDataSource.Count == 1)
                 {
-                    this.Detector = tempSource[0].Value;
+                    this.Detector = newDetectorDataSource[0].Value;
                 }
                 else
                 {
-                    this.Detector = tempSource[detectorValue].Value;
+                    this.Detector = newDetectorDataSource[detectorValue].Value;
                 }
             }
             else

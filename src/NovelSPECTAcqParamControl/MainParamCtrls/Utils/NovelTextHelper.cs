@@ -13,7 +13,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
         /// </summary>
         public static readonly DependencyProperty NumberTypeProperty =
            DependencyProperty.RegisterAttached("NumberType", typeof(int),
-           typeof(NovelTextHelper), new FrameworkPropertyMetadata(0, NumberTypePropertyChangedCallback));
+           typeof(NovelTextHelper), new FrameworkPropertyMetadata((int)NumberType.None, NumberTypePropertyChangedCallback));
 
         private static void NumberTypePropertyChangedCallback(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
@@ -27,7 +27,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
                 // Detaching before attaching keeps the handler from being added twice when the
                 // value moves between non-zero types.
                 textBox.PreviewKeyDown -= TextBoxControl_PreviewKeyDown;
-                if (numberType != 0)
+                if (numberType != (int)NumberType.None)
                     textBox.PreviewKeyDown += new KeyEventHandler(TextBoxControl_PreviewKeyDown);
             }
         }
@@ -44,7 +44,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
 
         private static void TextBoxControl_PreviewKeyDown(object sender, KeyEventArgs e)
         {
-            var isNumberAndBackKey = (e.Key == Key.Delete ||
+            var isAllowedKey = (e.Key == Key.Delete ||
                 e.Key == Key.Back ||
                 (e.Key >= Key.D0 && e.Key <= Key.D9) ||
                 (e.Key >= Key.NumPad0 && e.Key <= Key.NumPad9) ||
@@ -59,7 +59,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
                 e.Key==Key.Return);
 
             // Ctrl+A is let through so select-all still works.
-            isNumberAndBackKey = isNumberAndBackKey || (e.KeyboardDevice.Modifiers == ModifierKeys.Control &&
+            isAllowedKey = isAllowedKey || (e.KeyboardDevice.Modifiers == ModifierKeys.Control &&
                 e.Key == Key.A);
 
             var textBox = sender as TextBox;
@@ -75,7 +75,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
             {
                 var text = textBox.Text;
                 // Both decimal point keys are accepted only in Decimal boxes.
-                isNumberAndBackKey = isNumberAndBackKey || e.Key == Key.OemPeriod || e.Key == Key.Decimal;
+                isAllowedKey = isAllowedKey || e.Key == Key.OemPeriod || e.Key == Key.Decimal;
 
                 if (e.Key == Key.OemPeriod || e.Key == Key.Decimal)
                 {
@@ -83,14 +83,14 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
                     // "12" accepts it, but "1.2" and "" do not.
                     if (text.Contains(".") || string.IsNullOrWhiteSpace(text))
                     {
-                        isNumberAndBackKey = false;
+                        isAllowedKey = false;
                     }
                 }
             }
 
             // Marking the key handled stops it from reaching the text box; this line decides the
             // result for every key.
-            e.Handled = !isNumberAndBackKey;
+            e.Handled = !isAllowedKey;
         }
     }
 

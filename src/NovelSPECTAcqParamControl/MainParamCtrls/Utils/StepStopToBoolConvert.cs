@@ -15,8 +15,7 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils
             // value must be a TOMOStepStopMode. parameter must be the mode's number as text, for
             // example "1", and int.Parse throws otherwise. The result is true when they match.
             var mode = (AcqStopConditionTGModel.TOMOStepStopMode)value;
-            bool result = (int)mode == int.Parse(parameter.ToString());
-            return result;
+            return (int)mode == int.Parse(parameter.ToString());
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)

@@ -41,9 +41,9 @@ namespace NovelSPECTAcqParamControl.MainParamCtrls.Utils.NovelRules
             if (obj == null)
                 return false;
             //如果字符串无法解析，表示错误
-            if (!Int32.TryParse(obj.ToString(), out int a))
+            if (!Int32.TryParse(obj.ToString(), out int number))
                 return false;
-            if (a > MaxValue || a < MinValue)
+            if (number > MaxValue || number < MinValue)
                 return false;
             return true;
         }

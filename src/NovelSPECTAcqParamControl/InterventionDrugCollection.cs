@@ -6,11 +6,11 @@ namespace NovelSPECTAcqParamControl
         /// 添加组
         /// </summary>
         /// <param name="interventionDrugItem"></param>
-        public void InsertInterventionDrug(int count, InterventionDrugItem interventionDrugItem)
+        public void InsertInterventionDrug(int index, InterventionDrugItem interventionDrugItem)
         {
             // The index must be between 0 and Count. InsertItem raises CollectionChanged, so bound
             // views update.
-            this.InsertItem(count, interventionDrugItem);
+            this.InsertItem(index, interventionDrugItem);
         }
     }
 }

@@ -6,11 +6,11 @@ namespace NovelSPECTAcqParamControl
         /// 添加组
         /// </summary>
         /// <param name="radiopharMaceuticalItem"></param>
-        public void InsertRadiopharMaceutical(int count, RadiopharMaceuticalItem radiopharMaceuticalItem)
+        public void InsertRadiopharMaceutical(int index, RadiopharMaceuticalItem radiopharMaceuticalItem)
         {
             // The index must be between 0 and Count. InsertItem raises CollectionChanged, so bound
             // views update.
-            this.InsertItem(count, radiopharMaceuticalItem);
+            this.InsertItem(index, radiopharMaceuticalItem);
         }
     }
 }

@@ -52,7 +52,7 @@ namespace NovelSPECTAcqParamControl
             // inside a titled NovelSetScanPanel; a WPF element can have only one parent, so
             // removal must come before the panels are built.
             ScanSetting.Children.Remove(startOperatorSet_wp);
-            ScanSetting.Children.Remove(autoStart_wp);
+            ScanSetting.Children.Remove(endOperatorSet_wp);
             ScanSetting.Children.Remove(drugInfo_wp);
             ScanSetting.Children.Remove(ElseInfo_wp);
             ScanSetting.Children.Remove(scanPart_wp);
@@ -61,24 +61,19 @@ namespace NovelSPECTAcqParamControl
             // the same name is not held by two scopes once it is re-parented. The field
             // startOperatorSet_wp keeps working because it was set by InitializeComponent.
             ScanSetting.UnregisterName("startOperatorSet_wp");
-            NovelSetScanPanel setScanPanel = new NovelSetScanPanel("扫描开始时的操作设置", startOperatorSet_wp);
-            ScanSetting.Children.Add(setScanPanel);
+            ScanSetting.Children.Add(new NovelSetScanPanel("扫描开始时的操作设置", startOperatorSet_wp));
 
-            ScanSetting.UnregisterName("autoStart_wp");
-            NovelSetScanPanel setAutoScanPanel1 = new NovelSetScanPanel("扫描结束时的操作设置", autoStart_wp);
-            ScanSetting.Children.Add(setAutoScanPanel1);
+            ScanSetting.UnregisterName("endOperatorSet_wp");
+            ScanSetting.Children.Add(new NovelSetScanPanel("扫描结束时的操作设置", endOperatorSet_wp));
 
             ScanSetting.UnregisterName("drugInfo_wp");
-            NovelSetScanPanel setAutoScanPanel2 = new NovelSetScanPanel("给药信息", drugInfo_wp);
-            ScanSetting.Children.Add(setAutoScanPanel2);
+            ScanSetting.Children.Add(new NovelSetScanPanel("给药信息", drugInfo_wp));
 
             ScanSetting.UnregisterName("ElseInfo_wp");
-            NovelSetScanPanel setElseInfoScanPanel = new NovelSetScanPanel("其他信息", ElseInfo_wp);
-            ScanSetting.Children.Add(setElseInfoScanPanel);
+            ScanSetting.Children.Add(new NovelSetScanPanel("其他信息", ElseInfo_wp));
 
             ScanSetting.UnregisterName("scanPart_wp");
-            NovelSetScanPanel scanPartScanPanel = new NovelSetScanPanel("其它设置", scanPart_wp);
-            ScanSetting.Children.Add(scanPartScanPanel);
+            ScanSetting.Children.Add(new NovelSetScanPanel("其它设置", scanPart_wp));
 
             // InitUI must run after the panels are rebuilt and after InitializeComponent, because
             // it fills the combo boxes and list views that those panels now host.
@@ -458,11 +453,11 @@ namespace NovelSPECTAcqParamControl
         }
 
         /// <summary>
-        /// 编辑操作员名称
+        /// 添加操作员名称
         /// </summary>
         /// <param name="sender"></param>
         /// <param name="e"></param>
-        private void EditOperatorName_btn_Click(object sender, RoutedEventArgs e)
+        private void AddOperatorName_btn_Click(object sender, RoutedEventArgs e)
         {
             // Only adds the typed text to the list; it does not select it, so the parameter keeps
             // the previous operator until the user picks the new entry.
@@ -486,28 +481,28 @@ namespace NovelSPECTAcqParamControl
             DrugInfoSettingDialog drugInfoSetting_dlg = null;
             //点击添加，弹出窗口
 
-            //eType类型
-            string eType = null;
-            // The selected tab decides the drug type, and eType is kept so the result is added to
+            //drugType类型
+            string drugType = null;
+            // The selected tab decides the drug type, and drugType is kept so the result is added to
             // the matching collection after the modal dialog closes.
             if (radiopharMaceuticalTabItem.IsSelected == true)
             {
-                eType = DRUG_Type_RadiopharMaceutical;
+                drugType = DRUG_Type_RadiopharMaceutical;
                 RadiopharMaceuticalItem radiopharMaceuticalItem = new RadiopharMaceuticalItem();
-                drugInfoSetting_dlg = new DrugInfoSettingDialog(true, eType, radiopharMaceuticalItem);
+                drugInfoSetting_dlg = new DrugInfoSettingDialog(true, drugType, radiopharMaceuticalItem);
             }
             else
             {
-                eType = DRUG_Type_InterventionDrug;
+                drugType = DRUG_Type_InterventionDrug;
                 InterventionDrugItem interventionDrugItem = new InterventionDrugItem();
-                drugInfoSetting_dlg = new DrugInfoSettingDialog(true, eType, interventionDrugItem);
+                drugInfoSetting_dlg = new DrugInfoSettingDialog(true, drugType, interventionDrugItem);
             }
 
             drugInfoSetting_dlg.ShowDialog();
             // Cancelling the dialog discards the new item; only an OK close adds it.
             if (drugInfoSetting_dlg.IsClickOKBtn)
             {
-                if (DRUG_Type_RadiopharMaceutical == eType)
+                if (DRUG_Type_RadiopharMaceutical == drugType)
                 {
                     m_radiopharMaceuticalCollection.Add(drugInfoSetting_dlg.m_radiopharMaceuticalItem);
                 }
@@ -525,7 +520,7 @@ namespace NovelSPECTAcqParamControl
         /// <param name="e"></param>
         private void EditInterventionDrugItem_btn_Click(object sender, RoutedEventArgs e)
         {
-            DrugListClick(sender);
+            EditDrugListItem(sender);
         }
 
         /// <summary>
@@ -535,14 +530,14 @@ namespace NovelSPECTAcqParamControl
         /// <param name="e"></param>
         private void EditRMDrugItem_btn_Click(object sender, RoutedEventArgs e)
         {
-            DrugListClick(sender);
+            EditDrugListItem(sender);
         }
 
         /// <summary>
         /// 药物信息点击弹出框
         /// </summary>
         /// <param name="sender"></param>
-        private void DrugListClick(object sender)
+        private void EditDrugListItem(object sender)
         {
             Button btn = sender as Button;
             DrugInfoSettingDialog drugInfoSetting_dlg = null;

@@ -40,21 +40,19 @@ namespace NovelSPECTAcqParamControl
             // A WPF element can have only one logical parent. These panels must leave ScanSetting
             // before the wrapping panels adopt them, or adding them throws
             // InvalidOperationException.
-            this.ScanSetting.Children.Remove(calibration3_wp);
-            this.ScanSetting.Children.Remove(calibration4_wp);
+            this.ScanSetting.Children.Remove(currentAcq_wp);
+            this.ScanSetting.Children.Remove(axisPosition_wp);
 
             // FindName no longer resolves these names. The generated fields still point at the
             // panels.
-            this.ScanSetting.UnregisterName("calibration3_wp");
-            this.ScanSetting.UnregisterName("calibration4_wp");
+            this.ScanSetting.UnregisterName("currentAcq_wp");
+            this.ScanSetting.UnregisterName("axisPosition_wp");
 
             // These are appended after the three calibration grids, so the grids stay on top and
             // the wrapped panels follow in this order.
-            NovelSetScanPanel setCurrentScanPanel = new NovelSetScanPanel("当前正在采集", calibration3_wp);
-            this.ScanSetting.Children.Add(setCurrentScanPanel);
+            this.ScanSetting.Children.Add(new NovelSetScanPanel("当前正在采集", currentAcq_wp));
 
-            NovelSetScanPanel setTimeCenterPanel = new NovelSetScanPanel("采集时刻轴位置", calibration4_wp);
-            this.ScanSetting.Children.Add(setTimeCenterPanel);
+            this.ScanSetting.Children.Add(new NovelSetScanPanel("采集时刻轴位置", axisPosition_wp));
 
             InitUI();
         }

@@ -88,20 +88,16 @@ namespace NovelSPECTAcqParamControl.Other
             // it.
             ScanSetting.UnregisterName("gpositionSetOther");
             // Panels go into ScanSetting in this order: position, FOV, table height, detector.
-            var tmpPositionSetting = new NovelUILib.NovelSetScanPanel("位置信息", this.gpositionSetOther);
-            ScanSetting.Children.Add(tmpPositionSetting);
+            ScanSetting.Children.Add(new NovelUILib.NovelSetScanPanel("位置信息", this.gpositionSetOther));
 
             ScanSetting.UnregisterName("gfovSet");
-            var tmpFOVSetting = new NovelUILib.NovelSetScanPanel("FOV设置", this.gfovSet);
-            ScanSetting.Children.Add(tmpFOVSetting);
+            ScanSetting.Children.Add(new NovelUILib.NovelSetScanPanel("FOV设置", this.gfovSet));
 
             ScanSetting.UnregisterName("gtableSet");
-            var tmpTableSetting = new NovelUILib.NovelSetScanPanel("床高度设置", this.gtableSet);
-            ScanSetting.Children.Add(tmpTableSetting);
+            ScanSetting.Children.Add(new NovelUILib.NovelSetScanPanel("床高度设置", this.gtableSet));
 
             ScanSetting.UnregisterName("gdetectorSet");
-            var tmpDetectorSetting = new NovelUILib.NovelSetScanPanel("探头设置", this.gdetectorSet);
-            ScanSetting.Children.Add(tmpDetectorSetting);
+            ScanSetting.Children.Add(new NovelUILib.NovelSetScanPanel("探头设置", this.gdetectorSet));
 
 
            

@@ -15,12 +15,12 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.MainParamCtrls
         }
         /// <summary>
         /// Runs InitializeComponent first through the parameterless constructor, then binds the
-        /// whole window to obj.
+        /// whole window to dataContext.
         /// </summary>
-        public EditContinuousDynamic(object obj)
+        public EditContinuousDynamic(object dataContext)
             : this()
         {
-            this.DataContext = obj;
+            this.DataContext = dataContext;
         }
 
 

@@ -75,11 +75,11 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.MainParamCtrls.Models
             bool bRet = true;
             if (NovelMatrix != null)
             {
-                string[] nmc = NovelMatrix.Split('*');
-                if (NovelMatrix != null && nmc.Count() > 1)
+                string[] matrixParts = NovelMatrix.Split('*');
+                if (NovelMatrix != null && matrixParts.Count() > 1)
                 {
-                    detectorImaging.nMatrixX =  Convert.ToInt32(nmc[0]);
-                    detectorImaging.nMatrixY = Convert.ToInt32(nmc[1]);
+                    detectorImaging.nMatrixX =  Convert.ToInt32(matrixParts[0]);
+                    detectorImaging.nMatrixY = Convert.ToInt32(matrixParts[1]);
                     detectorImaging.dZoom = ZoomInfo;
                     float tempX;
                     // Parsing follows the current culture. The pan is truncated toward zero, so

@@ -28,7 +28,7 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.Other.Models
             get { return fovOverLap; }
             set { fovOverLap = value; OnPropertyChanged("FovOverLap");  }
         }
-        private int acqScanDirection=0;
+        private int acqScanDirection = (int)NovelScanLocationParam.ScanDirection.TableIn;
         public int AcqScanDirection
         {
             get { return acqScanDirection; }

@@ -57,9 +57,9 @@ namespace NovelSPECTScanTOMOAcqActivity.Controls.Other.Models
             // new model).
             if (novelScanLocation.nDefaultTableHeight > 0)
             {
-                this.DefaultTableHeight = (float)novelScanLocation.nDefaultTableHeight;
+                this.DefaultTableHeight = novelScanLocation.nDefaultTableHeight;
             }
-            UserDefinedTableHeight = (float)novelScanLocation.nDefinitionTableHeight;
+            UserDefinedTableHeight = novelScanLocation.nDefinitionTableHeight;
             return true;
         }
         #endregion

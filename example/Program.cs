@@ -36,10 +36,10 @@ namespace NovelSPECTScanTOMOAcqActivity.Example
 
             var commands = new StackPanel() { Orientation = Orientation.Horizontal };
             AddCommand(commands, "保存参数", () => activity.SaveActivityParam(paramFolder));
-            var acqState = AddStateReport<eNovelAcqState>(commands, "采集状态");
-            AddCommand(commands, "报告", () => activity.ChangeAcqState((eNovelAcqState)acqState.SelectedItem));
-            var ctState = AddStateReport<eNovelCTAcqState>(commands, "CT状态");
-            AddCommand(commands, "报告", () => activity.ChangeCTState((eNovelCTAcqState)ctState.SelectedItem));
+            var acqStateBox = AddStateReport<eNovelAcqState>(commands, "采集状态");
+            AddCommand(commands, "报告", () => activity.ChangeAcqState((eNovelAcqState)acqStateBox.SelectedItem));
+            var ctStateBox = AddStateReport<eNovelCTAcqState>(commands, "CT状态");
+            AddCommand(commands, "报告", () => activity.ChangeCTState((eNovelCTAcqState)ctStateBox.SelectedItem));
 
             var root = new DockPanel();
             DockPanel.SetDock(commands, Dock.Top);

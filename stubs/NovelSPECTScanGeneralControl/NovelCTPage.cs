@@ -61,9 +61,9 @@ namespace NovelSPECTScanGeneralControl
         public double FFovFrontInScale { get; set; }
 
         /// <summary>NM scan range {start, end} for a range drawn on the scout: its lower edge first.</summary>
-        public double[] CalcScoutToNMPosition(double x, double y)
+        public double[] CalcScoutToNMPosition(double start, double end)
         {
-            return new double[] { Math.Min(x, y), Math.Max(x, y) };
+            return new double[] { Math.Min(start, end), Math.Max(start, end) };
         }
 
         /// <summary>Records the CT scan range of the protocol (ignored for null).</summary>
